@@ -119,7 +119,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 					if (this.stepVal == 0) {
 						return 1;
 					}
-					return LanveTec.ENStandard.Helpers.Utilities.GetExperimentCounter(this.minVal, this.maxVal, this.stepVal);
+					return Utilities.GetExperimentCounter(this.minVal, this.maxVal, this.stepVal);
 				} else {
 					return this.textVals.Count;
 				}
@@ -274,7 +274,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 					if (this.currentValue == null) {
 						this.currentValue = this.minVal;
 					} else {
-						int decimals = LanveTec.ENStandard.Helpers.Utilities.GetMaxDecimalLength(this.stepVal, this.minVal, this.maxVal);
+						int decimals = Utilities.GetMaxDecimalLength(this.stepVal, this.minVal, this.maxVal);
 						// Rounding to the largest decimal count among step, min and max stops
 						// binary drift, for example 0.1 plus 0.2 giving 0.30000000000000004, from
 						// pushing a value past max or away from it.

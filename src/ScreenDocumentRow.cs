@@ -148,6 +148,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             {
                 this.cells.Add(new ScreenDocumentCell(this));
             }
+
+            ((ScreenDocumentField)this.screenDocument.SectionCell.Field.Tag).ColumnAdded += new EventHandler<PropertyEventArgs>(ScreenDocumentRow_ColumnAdded);
+            ((ScreenDocumentField)this.screenDocument.SectionCell.Field.Tag).ColumnDeleted += new EventHandler<PropertyDeletedEventArgs>(ScreenDocumentRow_ColumnDeleted);
         }
 
         #endregion

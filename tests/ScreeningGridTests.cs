@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
+using LanveTec.CynoVel.ConditionScreeningAddins;
+using LanveTec.ENFramework;
+using LanveTec.ENStandard;
+using NPOI.HSSF.UserModel;
+using NPOI.SS.UserModel;
+using Xunit;
+
+namespace ScreeningTests
+{
+    /// <summary>The screening field: its grid, saving and versions, and the export to Excel.</summary>
+    public class ScreeningGridTests
+    {
+        static ScreenDocument Document(ISection section)
+        {
+            return (ScreenDocument)section.SectionCells["Screening"].Tag;
+        }
+
+        /// <summary>The table as it would be saved: the document's XML after the grid is written back.</summary>
+        static XmlElement SavedXml(ScreenDocument document)
+        {
+            document.SaveGridContents();
+            return document.Value.DocumentElement;
+        }
+
+        static GridView View(TestNotebook t)
+        {
+            Control control = t.FieldControl<Control>("Screening");
+            return (GridView)Dialogs.All<GridControl>(control).Single().MainView;
+        }
+
+        static void ClickMenu(ContextMenuStrip menu, string text)
+        {
+            menu.Items.Cast<ToolStripItem>().First(i => i.Text == text).PerformClick();
+            Application.DoEvents();
+        }
+
+        static ContextMenuStrip RightClickHeader(GridView view, string column)
+        {
+            GridColumn c = view.Columns.Cast<GridColumn>().First(x => x.FieldName == column);
+            Rectangle r = view.GetColumnHeaderBounds(c);
+            return view.PerformClick(new Point(r.X + 3, r.Y + 3), MouseButtons.Right);
+        }
+
+        [Fact]
+        public void EditingTheGridChangesTheScreeningDocument()
+        {
+            using (TestNotebook t = new TestNotebook())
+            {
+                ISection section = t.AddSection("Reaction");
+                ScreenDocument document = Document(section);
+                GridView view = View(t);
+                ContextMenuStrip menu = ((GridControl)view.GridControl).ContextMenuStrip;
+
+                ClickMenu(menu, "Add Row");
+                ClickMenu(menu, "Add Row");
+                Assert.Equal(2, SavedXml(document).SelectNodes("row").Count);
+
+                bool okEnabledWhileEmpty = true;
+                Dialogs.Answer(form =>
+                {
+                    okEnabledWhileEmpty = Dialogs.All<Button>(form).First(b => b.Text == "OK").Enabled;
+                    Dialogs.All<TextBox>(form).Single().Text = "Yield";
+                    Dialogs.Click(form, "OK");
+                });
+                ClickMenu(menu, "Add Column");
+                Assert.False(okEnabledWhileEmpty);
+                Assert.NotNull(SavedXml(document).SelectSingleNode("property[@name='Yield']"));
+
+                Assert.True(view.PerformEdit(1, view.Columns.Cast<GridColumn>().First(c => c.FieldName == "Yield"), "80%"));
+                Assert.Equal("80%", SavedXml(document).SelectNodes("row")[1].SelectNodes("cell")[0].InnerText);
+
+                Dialogs.Answer(form =>
+                {
+                    Dialogs.All<TextBox>(form).Single().Text = "Conversion";
+                    Dialogs.Click(form, "OK");
+                });
+                ClickMenu(RightClickHeader(view, "Yield"), "Rename Column");
+                Assert.NotNull(SavedXml(document).SelectSingleNode("property[@name='Conversion']"));
+                Assert.Equal("80%", document.Rows[1][1].Value);
+
+                Dialogs.Answer(form => Dialogs.Click(form, "OK"));
+                ClickMenu(RightClickHeader(view, "Conversion"), "Remove Column");
+                Assert.Null(SavedXml(document).SelectSingleNode("property[@name='Conversion']"));
+
+                view.FocusedRowHandle = 0;
+                Dialogs.Answer(form => Dialogs.Click(form, "Yes"));
+                ClickMenu(menu, "Remove Row");
+                Assert.Equal(1, SavedXml(document).SelectNodes("row").Count);
+            }
+        }
+        [Fact]
+        public void SavingAddsVersionsThatReopenAsTheyWere()
+        {
+            using (TestNotebook t = new TestNotebook())
+            {
+                ScreenDocument document = Document(t.AddSection("Reaction"));
+                document.AddColumn("Yield");
+                document.InsertRow();
+                document.Rows[0][1].SetCellValue("50%");
+                t.Window.MenuItem("File/Save").PerformClick();
+                document.Rows[0][1].SetCellValue("75%");
+                document.InsertRow();
+                t.Window.MenuItem("File/Save").PerformClick();
+            }
+
+            using (TestNotebook t = new TestNotebook(emptyDatabase: false))
+            {
+                ISection section = t.Notebook.Collection.Sections[0];
+                ScreenDocument document = Document(section);
+                Assert.Equal(new[] { "Experiment", "Yield" }, document.Properties.Select(p => p.Name));
+                Assert.Equal(2, document.Rows.Count);
+                Assert.Equal("75%", document.Rows[0][1].Value);
+
+                SectionCell cell = section.SectionCells["Screening"];
+                IList<int> versions = t.Notebook.Server.GetVersionKeys(cell);
+                Assert.Equal(2, versions.Count);
+                using (Form old = t.Window.ShowVersion(cell, versions[0]))
+                {
+                    ScreenDocument first = (ScreenDocument)((ENFieldControl)old.Controls[0]).SectionCell.Tag;
+                    Assert.Single(first.Rows);
+                    Assert.Equal("50%", first.Rows[0][1].Value);
+                    Assert.False(first.IsEditable);
+                }
+            }
+        }
+
+        [Fact]
+        public void ExportWritesTheGridToAnXlsFile()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "screening-export.xls");
+            File.Delete(path);
+            using (TestNotebook t = new TestNotebook())
+            {
+                ScreenDocument document = Document(t.AddSection("Reaction"));
+                document.AddColumn("Yield");
+                document.InsertRow();
+                document.InsertRow();
+                document.Rows[1][1].SetCellValue("75%");
+
+                Dialogs.Answer(form =>
+                {
+                    Dialogs.All<ComboBox>(form).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                    Dialogs.Click(form, "Save");
+                });
+                ((ToolStripButton)t.Window.ToolbarItem("Export to Excel")).PerformClick();
+            }
+
+            using (FileStream stream = File.OpenRead(path))
+            {
+                ISheet sheet = new HSSFWorkbook(stream).GetSheetAt(0);
+                Assert.Equal("Experiment", sheet.GetRow(0).GetCell(0).StringCellValue);
+                Assert.Equal("Yield", sheet.GetRow(0).GetCell(1).StringCellValue);
+                Assert.Equal("75%", sheet.GetRow(2).GetCell(1).StringCellValue);
+            }
+        }
+    }
+}

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using LanveTec.ENClient;
+using LanveTec.ENFramework;
+using LanveTec.ENFramework.Server;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ScreeningTests
+{
+    /// <summary>
+    /// The example's start as a test runs it: an emptied database, the example's notebook and its
+    /// window, shown.
+    /// </summary>
+    public sealed class TestNotebook : IDisposable
+    {
+        public const string ConnectionString = "Server=127.0.0.1;Port=3306;Database=eln;User ID=eln;Password=eln;SslMode=None";
+
+        public TestNotebook(bool emptyDatabase = true)
+        {
+            if (emptyDatabase)
+                using (DataConnection db = new DataConnection(ConnectionString))
+                    foreach (string table in new[] { "ELN_sections", "ELN_section_cells", "ELN_addin_configurations", "ELN_documents", "ENA_documents" })
+                        db.ExecuteNonQuery("DELETE FROM " + table);
+            Notebook = new Notebook("notebook.xml");
+            Window = new NotebookWindow(Notebook);
+            Window.Show();
+            Application.DoEvents();
+        }
+
+        public Notebook Notebook { get; }
+        public NotebookWindow Window { get; }
+
+        /// <summary>Adds a section through the window's Section menu and selects it.</summary>
+        public ISection AddSection(string type)
+        {
+            Window.MenuItem("Section/Add/" + type).PerformClick();
+            Application.DoEvents();
+            return Window.SelectedSection;
+        }
+
+        public T FieldControl<T>(string fieldName) where T : class
+        {
+            return Window.GetFieldControl(Window.SelectedSection.SectionConfiguration.Fields[fieldName]) as T;
+        }
+
+        public void Dispose()
+        {
+            Window.Close();
+            Window.Dispose();
+            Notebook.Dispose();
+            Application.DoEvents();
+        }
+    }
+
+    /// <summary>Answers the next modal dialogs as a person would, while the code under test waits on them.</summary>
+    public static class Dialogs
+    {
+        /// <summary>Runs each handler on the next new modal form, in order.</summary>
+        public static void Answer(params Action<Form>[] handlers)
+        {
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(handlers);
+            HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible && !seen.Contains(f));
+                if (form == null)
+                    return;
+                seen.Add(form);
+                queue.Dequeue()(form);
+                if (queue.Count == 0)
+                {
+                    timer.Stop();
+                    timer.Dispose();
+                }
+            };
+            timer.Start();
+        }
+
+        public static IEnumerable<T> All<T>(Control root) where T : Control
+        {
+            foreach (Control c in root.Controls)
+            {
+                if (c is T t)
+                    yield return t;
+                foreach (T inner in All<T>(c))
+                    yield return inner;
+            }
+        }
+
+        /// <summary>Clicks the button with this text (an access-key ampersand is ignored).</summary>
+        public static void Click(Form form, string text)
+        {
+            All<Button>(form).First(b => b.Text.Replace("&", "") == text).PerformClick();
+        }
+    }
+}
