@@ -12,8 +12,6 @@ using LanveTec.ENFramework.ChemDrawControlWrapper;
 namespace LanveTec.CynoVel.ConditionScreeningAddins
 {
     enum FrameSizes { one, two, four, six, eight, ten, tooMany};
-    enum DOEApplicationEnum { Nothing, DesignExpert, JMP };
-    enum DOEStudyTypeEnum {Nothing, Factorial, ResponseSurface, Mixture};
 
     class ScreenWizardStepControl : UserControl
     {

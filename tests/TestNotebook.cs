@@ -34,10 +34,25 @@ namespace ScreeningTests
         public Notebook Notebook { get; }
         public NotebookWindow Window { get; }
 
-        /// <summary>Adds a section through the window's Section menu and selects it.</summary>
+        /// <summary>Adds a top-level section through the window's Section menu and selects it.</summary>
         public ISection AddSection(string type)
         {
-            Window.MenuItem("Section/Add/" + type).PerformClick();
+            if (Window.SelectedSection != null && Window.SelectedSection.SectionSet != Notebook.Collection.Sections)
+                Window.SelectedSection = Notebook.Collection.Sections[0];
+            return Menu("Section/Add/" + type);
+        }
+
+        /// <summary>Adds a section into a container section's subsection through the window's Section menu.</summary>
+        public ISection AddHosted(ISection container, string type)
+        {
+            Window.SelectedSection = container;
+            return Menu("Section/Add Hosted/" + type);
+        }
+
+        /// <summary>Clicks a menu item of the window and returns the selected section after it.</summary>
+        public ISection Menu(string path)
+        {
+            Window.MenuItem(path).PerformClick();
             Application.DoEvents();
             return Window.SelectedSection;
         }

@@ -64,6 +64,11 @@ namespace LanveTec.ENFramework
 
         public override string ToString() { return Name; }
     }
+}
+
+namespace LanveTec.ENStandard
+{
+    using LanveTec.ENFramework;
 
     /// <summary>Base of every add-in.</summary>
     public abstract class ENAddin : IENAddin
@@ -84,26 +89,35 @@ namespace LanveTec.ENFramework
         }
     }
 
-    /// <summary>An add-in whose configuration is an XML element named NodeName.</summary>
-    public abstract class XmlConfigAddin : ENAddin
+    /// <summary>An add-in whose configuration is an XML element (named NodeName, where it has one).</summary>
+    public abstract class XmlConfigAddin : ENAddin, IENCConfigurationObject
     {
         XmlElement configXmlElement;
 
         protected XmlConfigAddin(IAddinHost host)
             : base(host)
         {
-            configXmlElement = new XmlDocument().CreateElement(NodeName);
+            configXmlElement = new XmlDocument().CreateElement(NodeName ?? "configuration");
         }
 
+        /// <summary>
+        /// initialData is the configuration the host keeps for the add-in; an add-in with a
+        /// NodeName reads the child of that name, any other add-in the element itself.
+        /// </summary>
         protected XmlConfigAddin(IAddinHost host, XmlElement initialData)
             : this(host)
         {
-            XmlElement contents = initialData.LocalName == NodeName ? initialData : initialData.SelectSingleNode(NodeName) as XmlElement;
+            XmlElement contents = NodeName == null || initialData.LocalName == NodeName ? initialData : initialData.SelectSingleNode(NodeName) as XmlElement;
             if (contents != null)
                 UpdateMembers(contents);
         }
 
-        protected abstract string NodeName { get; }
+        /// <summary>The name of the configuration's element, or null when it has none of its own.</summary>
+        protected virtual string NodeName { get { return null; } }
+
+        public string Name { get { return ((IENConfigurationObject)Host).Name; } }
+        public Key Key { get { return ((IENConfigurationObject)Host).Key; } }
+        public object Tag { get { return this; } }
 
         public XmlElement ConfigXmlElement
         {

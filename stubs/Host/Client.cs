@@ -9,6 +9,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using LanveTec.ENFramework.Server;
+using LanveTec.ENStandard;
 
 namespace LanveTec.ENFramework.Client
 {
@@ -42,7 +43,7 @@ namespace LanveTec.ENFramework.Client
 
     #endregion
 
-    public enum ToolType { Standard, Menu, Parent }
+    public enum ToolType { Standard, Command, Menu, Parent }
 
     public interface IENCConfigurableAddin
     {
@@ -192,8 +193,7 @@ namespace LanveTec.ENFramework.Client
         {
             XmlDocument doc = new XmlDocument();
             XmlElement root = doc.CreateElement("configuration");
-            ((XmlConfigAddin)addin).AppendData(root, "save");
-            Configuration = root;
+            Configuration = ((XmlConfigAddin)addin).AppendData(root, "save");
             ENCConnection connection = (ENCConnection)Connection;
             if (connection.Collection != null)
                 connection.Collection.ChangeLog.Add(changeDescription.Replace("[Object]", Name));
@@ -270,12 +270,13 @@ namespace LanveTec.ENFramework.Client
             return section;
         }
 
+        /// <summary>A new section's name: its type's name, numbered from 2 when that is taken.</summary>
         string NewName(string baseName)
         {
             ISection existing;
             for (int i = 1; ; i++)
             {
-                string name = baseName + " " + i;
+                string name = i == 1 ? baseName : baseName + " " + i;
                 if (!(Collection != null ? Collection.Contains(name) : TryGet(name, out existing)))
                     return name;
             }
@@ -313,7 +314,8 @@ namespace LanveTec.ENFramework.Client
             Changed?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Delete(ISection section)
+        /// <summary>Removes a section from the set (the host's Delete Section).</summary>
+        public void RemoveSection(ISection section)
         {
             sections.Remove(section);
             TypeOf(section).OnSectionDeleted(section);

@@ -29,9 +29,13 @@ namespace LanveTec.ENFramework
     }
 
     /// <summary>Any configured object: section types, fields and add-in hosts.</summary>
-    public interface IENConfigurationObject
+    public interface IENNamedObject
     {
         string Name { get; }
+    }
+
+    public interface IENConfigurationObject : IENNamedObject
+    {
         Key Key { get; }
         object Tag { get; }
         IConnection Connection { get; }
@@ -40,6 +44,9 @@ namespace LanveTec.ENFramework
     public interface IConnection
     {
         SectionTypeCollection SectionTypes { get; }
+        void OnContentChanging(object content);
+        void OnContentCaching(object content);
+        void OnContentChanged(object content, string description);
         string GetParameterValue(string name);
         bool IsConnected { get; }
     }
@@ -59,9 +66,15 @@ namespace LanveTec.ENFramework
     {
     }
 
+    public interface IAddinHosts : IList<IAddinHost>
+    {
+    }
+
     public interface IField : IENConfigurationObject
     {
-        IList<IAddinHost> FieldListeners { get; }
+        /// <summary>The section type the field belongs to.</summary>
+        IENConfigurationObject Container { get; }
+        IAddinHosts FieldListeners { get; }
         ISectionConfiguration SectionConfiguration { get; }
     }
 
@@ -84,6 +97,7 @@ namespace LanveTec.ENFramework
     /// <summary>What holds a section set: the notebook itself, or a subsection cell.</summary>
     public interface ISectionSetContainer
     {
+        ENCollection Collection { get; }
         bool IsSectionEditable(ISection section);
     }
 
@@ -123,6 +137,7 @@ namespace LanveTec.ENFramework
 
     public interface IAddinHost
     {
+        string Name { get; }
         object Tag { get; }
         IENConfigurationObject Container { get; }
         IConnection Connection { get; }
@@ -261,6 +276,26 @@ namespace LanveTec.ENFramework
         public static string NonNullString(object value)
         {
             return value == null || value is DBNull ? string.Empty : value.ToString();
+        }
+
+        /// <summary>The value as a whole number, 0 when it is empty or not a number.</summary>
+        public static int NonNullNumber(object value)
+        {
+            int number;
+            return int.TryParse(NonNullString(value), out number) ? number : 0;
+        }
+    }
+
+    /// <summary>The host's error dialog.</summary>
+    public static class ErrorReport
+    {
+        /// <summary>The errors shown so far, newest last.</summary>
+        public static List<Exception> Shown { get; } = new List<Exception>();
+
+        public static void Show(Exception ex, string title, IConnection connection)
+        {
+            Shown.Add(ex);
+            MessageBox.Show(ex.Message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
     }
 }

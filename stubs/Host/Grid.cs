@@ -149,8 +149,10 @@ namespace LanveTec.ENStandard.Grid
     /// <summary>A property (column or row) of a table or property-list field.</summary>
     public class PropertyConfiguration
     {
-        public PropertyConfiguration(IField field, string name, string nickname, int key, IPropertyType propertyType, string propertyUnits)
+        public PropertyConfiguration(IField field, string name, string nickname, int key, IPropertyType propertyType, string propertyUnits, double? minValue, double? maxValue)
         {
+            MinValue = minValue;
+            MaxValue = maxValue;
             Field = field;
             Name = name;
             Nickname = string.IsNullOrEmpty(nickname) ? name : nickname;
@@ -169,6 +171,10 @@ namespace LanveTec.ENStandard.Grid
         public string PropertyUnits { get; }
 
         public ISectionConfiguration SectionConfiguration { get { return Field.SectionConfiguration; } }
+
+        /// <summary>The lowest and highest value the property takes, normalized, or null.</summary>
+        public double? MinValue { get; }
+        public double? MaxValue { get; }
 
         public override string ToString() { return Nickname; }
     }
@@ -226,8 +232,19 @@ namespace LanveTec.ENStandard.Grid
                     case "structure": type = new StructurePropertyType(); break;
                     default: type = new TextPropertyType(); break;
                 }
-                Configurations.Add(new PropertyConfiguration(field, p.GetAttribute("name"), p.GetAttribute("nickname"), ++key, type, units));
+                Unit unit = type is MeasurePropertyType measure ? measure.Units[units] : null;
+                Configurations.Add(new PropertyConfiguration(field, p.GetAttribute("name"), p.GetAttribute("nickname"), ++key, type, units,
+                    Limit(p.GetAttribute("min"), unit), Limit(p.GetAttribute("max"), unit)));
             }
+        }
+
+        /// <summary>A configured limit in the property's units, normalized.</summary>
+        static double? Limit(string text, Unit unit)
+        {
+            double value;
+            if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return null;
+            return unit == null ? value : unit.GetNormalizedValue(value);
         }
 
         public IField Field { get; }
@@ -346,6 +363,13 @@ namespace LanveTec.ENStandard.Grid
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
+    /// <summary>A value handed over with a structure, as grid values are.</summary>
+    public class GridValue
+    {
+        public GridValue(object value) { Value = value; }
+        public object Value { get; }
+    }
+
     public class TableCell : IGridCell
     {
         internal TableCell(TableRow row, TableProperty property)
@@ -358,6 +382,13 @@ namespace LanveTec.ENStandard.Grid
         public TableProperty Property { get; }
         public string Name { get { return Property.Name; } }
         public object Value { get; internal set; }
+
+        /// <summary>The property's limits (normalized), or null.</summary>
+        public double? MinValue { get { return Property.Configuration.MinValue; } }
+        public double? MaxValue { get { return Property.Configuration.MaxValue; } }
+
+        /// <summary>What the cell's value stands for (such as a registry key), set with the value.</summary>
+        public string Tag { get; set; }
 
         public void SetCellValue(string value) { SetCellValue(value, true); }
 
@@ -387,6 +418,7 @@ namespace LanveTec.ENStandard.Grid
     public class TableRow : IGridRow
     {
         internal readonly List<TableCell> Cells = new List<TableCell>();
+        internal readonly Dictionary<string, string> Attributes = new Dictionary<string, string>();
 
         internal TableRow(TableSectionCell table)
         {
@@ -400,6 +432,20 @@ namespace LanveTec.ENStandard.Grid
         public ISectionCell SectionCell { get { return Table.SectionCell; } }
         public int Index { get { return Table.TableRows.IndexOf(this); } }
         public TableCellCollection TableCells { get; }
+        public TableCell this[TableProperty property] { get { return TableCells[property]; } }
+
+        /// <summary>Row attributes (such as "ID", the drawing group of the row's structure).</summary>
+        public string GetAttribute(string name)
+        {
+            string value;
+            return Attributes.TryGetValue(name, out value) ? value : string.Empty;
+        }
+
+        public void SetAttribute(string name, string value)
+        {
+            Attributes[name] = value;
+            Table.Saved = false;
+        }
     }
 
     /// <summary>The rows of a table field in one section.</summary>
@@ -466,6 +512,8 @@ namespace LanveTec.ENStandard.Grid
             foreach (TableRow row in TableRows)
             {
                 XmlElement tr = (XmlElement)node.AppendChild(rootNode.OwnerDocument.CreateElement("tableRow"));
+                foreach (KeyValuePair<string, string> attribute in row.Attributes)
+                    tr.SetAttribute(attribute.Key, attribute.Value);
                 foreach (TableCell cell in row.Cells)
                 {
                     XmlElement tc = (XmlElement)tr.AppendChild(rootNode.OwnerDocument.CreateElement("tableCell"));
@@ -491,6 +539,8 @@ namespace LanveTec.ENStandard.Grid
             {
                 TableRow row = new TableRow(this);
                 TableRows.Add(row);
+                foreach (XmlAttribute a in r.Attributes)
+                    row.Attributes[a.Name] = a.Value;
                 XmlNodeList cells = r.SelectNodes("tableCell");
                 for (int i = 0; i < cells.Count && i < names.Count; i++)
                 {
@@ -517,6 +567,10 @@ namespace LanveTec.ENStandard.Grid
         public ISectionCell SectionCell { get { return List.SectionCell; } }
         public string Name { get { return Configuration.Name; } }
         public object Value { get; internal set; }
+
+        /// <summary>The property's limits (normalized), or null.</summary>
+        public double? MinValue { get { return Configuration.MinValue; } }
+        public double? MaxValue { get { return Configuration.MaxValue; } }
 
         public void SetCellValue(string value) { SetCellValue(value, true); }
 
@@ -591,6 +645,30 @@ namespace LanveTec.ENStandard.Grid
     #endregion
 
     #region Combo boxes
+
+    /// <summary>Lists the table fields of a section type.</summary>
+    public class TableFieldComboBox : ComboBox
+    {
+        ISectionConfiguration sectionConfiguration;
+
+        public bool CanBeNull { get; set; }
+
+        public ISectionConfiguration SectionConfiguration
+        {
+            get { return sectionConfiguration; }
+            set
+            {
+                sectionConfiguration = value;
+                Items.Clear();
+                if (CanBeNull)
+                    Items.Add(string.Empty);
+                if (value != null)
+                    foreach (IField field in value.Fields)
+                        if (field.Tag is TableField)
+                            Items.Add(field);
+            }
+        }
+    }
 
     /// <summary>Lists the property configurations of a table or property-list field.</summary>
     public class PropertyConfigurationComboBox : ComboBox

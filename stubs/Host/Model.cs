@@ -110,20 +110,25 @@ namespace LanveTec.ENFramework
             Name = name;
             Key = new Key(key);
             Definition = definition;
-            FieldListeners = new List<IAddinHost>();
+            FieldListeners = new AddinHostList();
         }
 
         public string Name { get; }
         public Key Key { get; }
         public object Tag { get; set; }
         public IConnection Connection { get; }
-        public IList<IAddinHost> FieldListeners { get; }
+        public IAddinHosts FieldListeners { get; }
         public ISectionConfiguration SectionConfiguration { get; }
+        public IENConfigurationObject Container { get { return SectionConfiguration; } }
 
         /// <summary>The field's element of the notebook configuration.</summary>
         public XmlElement Definition { get; }
 
         public override string ToString() { return Name; }
+    }
+
+    public class AddinHostList : List<IAddinHost>, IAddinHosts
+    {
     }
 
     #endregion
@@ -267,7 +272,7 @@ namespace LanveTec.ENFramework
     #endregion
 
     /// <summary>The open notebook: its top-level sections and the changes made since the last save.</summary>
-    public sealed class ENCollection : ISectionSetContainer
+    public sealed class ENCollection : ISectionSetContainer, IENSectionSetHost
     {
         readonly HashSet<ISection> changedSections = new HashSet<ISection>();
         int changeDepth;
@@ -280,6 +285,8 @@ namespace LanveTec.ENFramework
 
         public ENCConnection Connection { get; }
         public ENCSectionSet Sections { get; }
+        public ISectionSet SectionSet { get { return Sections; } }
+        ENCollection ISectionSetContainer.Collection { get { return this; } }
 
         /// <summary>One entry per completed change, as the host's change history lists them.</summary>
         public List<string> ChangeLog { get; } = new List<string>();

@@ -8,5 +8,14 @@ namespace LanveTec.ENStandard.Client { internal static class NamespaceMarker { }
 namespace LanveTec.CynoVel.Data { internal static class NamespaceMarker { } }
 namespace LanveTec.CynoVel.Data.Forms { internal static class NamespaceMarker { } }
 namespace EnhancedControls { internal static class NamespaceMarker { } }
-namespace LanveTec.ENStandardForms { internal static class NamespaceMarker { } }
-namespace LanveTec.ENStandard.Chemistry { internal static class NamespaceMarker { } }
+namespace LanveTec.ENStandard.Address { internal static class NamespaceMarker { } }
+namespace LanveTec.ENClient.SdiEN { internal static class NamespaceMarker { } }
+namespace SampleManagement { internal static class NamespaceMarker { } }
+namespace LanveTec.CynoVel.SampleManagement { internal static class NamespaceMarker { } }
+namespace LanveTec.ENStandard.Grid.Wpf { internal static class NamespaceMarker { } }
+namespace LanveTec.ENFramework.ChemDrawControlWrapper { internal static class NamespaceMarker { } }
+namespace LanveTec.ENFramework.Search.UI { internal static class NamespaceMarker { } }
+namespace LanveTec.ENFramework.Search.Client { internal static class NamespaceMarker { } }
+namespace LanveTec.ENFramework.Search.SharedInfo.Search { internal static class NamespaceMarker { } }
+namespace LanveTec.CynoVel.ConditionScreening.BusinessLogic { internal static class NamespaceMarker { } }
+namespace LanveTec.ENStandard.Helpers { internal static class NamespaceMarker { } }

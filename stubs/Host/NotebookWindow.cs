@@ -26,6 +26,7 @@ namespace LanveTec.ENClient
         readonly MenuStrip menu = new MenuStrip();
         readonly SectionPanel panel;
         ISection selected;
+        bool rebuilding;
 
         public NotebookWindow(Notebook notebook)
         {
@@ -39,7 +40,7 @@ namespace LanveTec.ENClient
             Controls.Add(menu);
             MainMenuStrip = menu;
             BuildMenus();
-            tree.AfterSelect += delegate { if (tree.SelectedNode != null && tree.SelectedNode.Tag != selected) SelectedSection = (ISection)tree.SelectedNode.Tag; };
+            tree.AfterSelect += delegate { if (!rebuilding && tree.SelectedNode != null && tree.SelectedNode.Tag != selected) SelectedSection = (ISection)tree.SelectedNode.Tag; };
             notebook.Collection.Sections.Changed += delegate { ValidateControls(); };
             ValidateControls();
             if (notebook.Collection.Sections.Count > 0)
@@ -87,11 +88,13 @@ namespace LanveTec.ENClient
         /// <summary>Rebuilds the tree and the selected section's controls from the notebook.</summary>
         public void ValidateControls()
         {
+            rebuilding = true;
             tree.BeginUpdate();
             tree.Nodes.Clear();
             AddNodes(tree.Nodes, notebook.Collection.Sections);
             tree.ExpandAll();
             tree.EndUpdate();
+            rebuilding = false;
             if (selected != null && selected.SectionSet != null && ((ENCSectionSet)selected.SectionSet).IndexOf(selected) < 0)
                 selected = null;
             SelectedSection = selected;
@@ -153,7 +156,7 @@ namespace LanveTec.ENClient
             section.DropDownItems.Add(addHosted);
             section.DropDownItems.Add("Duplicate", null, delegate { if (selected != null) SelectedSection = ((ENCSectionSet)selected.SectionSet).Duplicate(selected); });
             section.DropDownItems.Add("Rename...", null, delegate { RenameSelected(); });
-            section.DropDownItems.Add("Delete", null, delegate { if (selected != null) ((ENCSectionSet)selected.SectionSet).Delete(selected); });
+            section.DropDownItems.Add("Delete", null, delegate { if (selected != null) ((ENCSectionSet)selected.SectionSet).RemoveSection(selected); });
             menu.Items.Add(section);
 
             ToolStripMenuItem configure = new ToolStripMenuItem("Configure");
@@ -207,7 +210,7 @@ namespace LanveTec.ENClient
                     command.GetIsEnabled(this, enabled);
                 ToolGetTypeEventArgs style = new ToolGetTypeEventArgs();
                 command.GetStyle(this, style);
-                if (style.ToolType == ToolType.Standard)
+                if (style.ToolType == ToolType.Standard || style.ToolType == ToolType.Command)
                 {
                     toolbar.Items.Add(new ToolStripButton(host.Name, null, delegate { command.Clicked(this, new ToolClickedEventArgs()); }) { Enabled = enabled.Response && selected != null });
                 }
@@ -365,6 +368,7 @@ namespace LanveTec.ENClient
             if (custom != null && custom.EditType != null)
             {
                 ENFieldControl control = (ENFieldControl)Activator.CreateInstance(custom.EditType, true);
+                control.Field = cell.Field;
                 control.SectionSetView = setView;
                 control.SectionView = sectionView;
                 control.SectionCell = cell;

@@ -177,6 +177,11 @@ namespace LanveTec.ENFramework.Server
 
         public int NextSectionKey() { return ++lastSectionKey; }
 
+        /// <summary>The server saves changes as they are made, so it keeps no record of them.</summary>
+        public void OnContentChanging(object content) { }
+        public void OnContentCaching(object content) { }
+        public void OnContentChanged(object content, string description) { }
+
         /// <summary>The server twin of a client field of a custom (ENField) type.</summary>
         public ENSField ServerField(IField clientField)
         {

@@ -122,7 +122,8 @@ namespace LanveTec.ENStandard
             set { sectionCell = value; }
         }
 
-        public IField Field { get { return sectionCell == null ? null : sectionCell.Field; } }
+        /// <summary>The field the control shows; set by the host before the cell.</summary>
+        public IField Field { get; set; }
 
         /// <summary>The view of the section set the cell's section is shown in.</summary>
         public ISectionSetView SectionSetView { get; set; }
@@ -211,19 +212,6 @@ namespace LanveTec.ENStandard
     }
 
     #endregion
-
-    /// <summary>The host's error dialog.</summary>
-    public static class ErrorReport
-    {
-        /// <summary>The errors shown so far, newest last.</summary>
-        public static List<Exception> Shown { get; } = new List<Exception>();
-
-        public static void Show(Exception ex, string title, IConnection connection)
-        {
-            Shown.Add(ex);
-            MessageBox.Show(ex.Message, title, MessageBoxButtons.OK, MessageBoxIcon.Error);
-        }
-    }
 }
 
 namespace LanveTec.ENStandard.Commands

@@ -756,7 +756,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (col.ColumnEdit is RepositoryItemCheckEdit || type == typeof(bool))
                     dc = new DataGridViewCheckBoxColumn();
                 else if (col.ColumnEdit is RepositoryItemHyperLinkEdit)
-                    dc = new DataGridViewLinkColumn { TrackVisitedState = false };
+                    dc = new DataGridViewLinkColumn();
                 else
                 {
                     dc = new DataGridViewTextBoxColumn();
