@@ -107,6 +107,12 @@ namespace ScreeningTests
             }
         }
 
+        /// <summary>The text a message box shows (Mono's message box draws it, keeping it in a field).</summary>
+        public static string MessageText(Form form)
+        {
+            return (string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+        }
+
         /// <summary>Clicks the button with this text (an access-key ampersand is ignored).</summary>
         public static void Click(Form form, string text)
         {
