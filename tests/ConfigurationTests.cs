@@ -28,6 +28,7 @@ namespace ScreeningTests
                     Item(form, "propertiesListView", "Amount").Checked = true;
                     Item(form, "propertiesListView", "Volume").Checked = false;
                     Item(form, "mappedPropertiesListView", "Comment").Checked = true;
+                    Item(form, "mappedPropertiesListView", "Formula").Checked = false;
                     Item(form, "clearPropertiesListView", "Amount").Checked = true;
                     ComboBox name = Find<ComboBox>(form, "targetPropertyNameComboBox");
                     name.SelectedItem = name.Items.Cast<object>().Single(i => i.ToString() == "Comment");
@@ -58,7 +59,7 @@ namespace ScreeningTests
                 t.Window.MenuItem(menu).PerformClick();
 
                 Assert.Equal(new[] { "Reagent", "Amount" }, checkedProperties);
-                Assert.Equal(new[] { "Comment" }, mappable);
+                Assert.Equal(new[] { "Reagent", "MW", "Comment" }, mappable);
                 Assert.Equal(new[] { "Amount", "Comment" }, clearable);
                 Assert.Equal("Comment", name);
                 Assert.Equal("Reagent", structure);

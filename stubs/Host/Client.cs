@@ -231,6 +231,12 @@ namespace LanveTec.ENFramework.Client
         /// <summary>Raised when sections are added, removed or renamed, for views.</summary>
         public event EventHandler Changed;
 
+        void OnChanged()
+        {
+            Changed?.Invoke(this, EventArgs.Empty);
+            Collection?.OnSectionsChanged();
+        }
+
         public bool TryGet(string name, out ISection section)
         {
             section = sections.FirstOrDefault(s => s.Name == name);
@@ -248,7 +254,7 @@ namespace LanveTec.ENFramework.Client
             sections.Insert(index < 0 || index > sections.Count ? sections.Count : index, section);
             if (Collection != null)
                 Collection.MarkChanged(section);
-            Changed?.Invoke(this, EventArgs.Empty);
+            OnChanged();
         }
 
         SectionType TypeOf(ISection section) { return (SectionType)section.SectionConfiguration; }
@@ -311,7 +317,7 @@ namespace LanveTec.ENFramework.Client
             if (Collection != null)
                 Collection.MarkChanged(section);
             TypeOf(section).OnSectionRenamed(section);
-            Changed?.Invoke(this, EventArgs.Empty);
+            OnChanged();
         }
 
         /// <summary>Removes a section from the set (the host's Delete Section).</summary>
@@ -319,7 +325,7 @@ namespace LanveTec.ENFramework.Client
         {
             sections.Remove(section);
             TypeOf(section).OnSectionDeleted(section);
-            Changed?.Invoke(this, EventArgs.Empty);
+            OnChanged();
         }
 
         #endregion

@@ -297,6 +297,11 @@ namespace LanveTec.ENFramework
 
         internal void MarkChanged(ISection section) { changedSections.Add(section); }
 
+        /// <summary>Raised when sections are added, removed or renamed anywhere in the notebook.</summary>
+        public event EventHandler SectionsChanged;
+
+        internal void OnSectionsChanged() { SectionsChanged?.Invoke(this, EventArgs.Empty); }
+
         /// <summary>Whether a section of this name exists anywhere in the notebook.</summary>
         public bool Contains(string name) { return Contains(Sections, name); }
 

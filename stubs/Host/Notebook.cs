@@ -10,6 +10,7 @@ using System.Xml;
 using LanveTec.ENFramework;
 using LanveTec.ENFramework.Client;
 using LanveTec.ENFramework.Server;
+using LanveTec.ENStandard.Chemistry;
 using LanveTec.ENStandard.Grid;
 using LanveTec.ENStandard.Subsections;
 
@@ -91,6 +92,7 @@ namespace LanveTec.ENClient
                 case "table": return new TableField(field);
                 case "propertyList": return new PropertyListField(field);
                 case "subsection": return new SubsectionField(field);
+                case "structure": return new ChemicalStructureField(field);
                 default: return Activator.CreateInstance(Type.GetType(type, true), field);
             }
         }

@@ -13,6 +13,7 @@ using System.Xml;
 using LanveTec.ENFramework;
 using LanveTec.ENFramework.Client;
 using LanveTec.ENStandard;
+using LanveTec.ENStandard.Chemistry;
 using LanveTec.ENStandard.Grid;
 using LanveTec.ENStandard.Subsections;
 
@@ -41,7 +42,7 @@ namespace LanveTec.ENClient
             MainMenuStrip = menu;
             BuildMenus();
             tree.AfterSelect += delegate { if (!rebuilding && tree.SelectedNode != null && tree.SelectedNode.Tag != selected) SelectedSection = (ISection)tree.SelectedNode.Tag; };
-            notebook.Collection.Sections.Changed += delegate { ValidateControls(); };
+            notebook.Collection.SectionsChanged += delegate { ValidateControls(); };
             ValidateControls();
             if (notebook.Collection.Sections.Count > 0)
                 SelectedSection = notebook.Collection.Sections[0];
@@ -378,6 +379,13 @@ namespace LanveTec.ENClient
                 return new GridFieldControl { SectionCell = cell };
             if (cell.Tag is Subsection)
                 return new SubsectionView(setView) { SectionCell = cell };
+            if (cell.Tag is ChemicalStructure structure)
+            {
+                AxChemDrawControlConst11.AxChemDrawCtl drawing = new AxChemDrawControlConst11.AxChemDrawCtl();
+                if (!string.IsNullOrEmpty(structure.Cdxml))
+                    drawing.set_Data("cdxml", structure.Cdxml);
+                return drawing;
+            }
             return new Label { Text = "(" + cell.Field.Name + ")" };
         }
     }

@@ -80,4 +80,31 @@ CREATE OR REPLACE PROCEDURE ENP_after_document_save(IN sKey INT, IN fKey INT)
 BEGIN
   UPDATE ELN_sections SET modified = NOW() WHERE section_key = sKey;
 END //
+-- The naming function the Create Screening add-in's Database naming selects from: the next
+-- experiment name for a metadata text (the screening's section name), counted per metadata.
+CREATE TABLE IF NOT EXISTS screening_name_counters (
+  metadata VARCHAR(200) PRIMARY KEY,
+  counter INT NOT NULL
+) //
+CREATE OR REPLACE FUNCTION screening_next_name(counters INT, metadata VARCHAR(200)) RETURNS VARCHAR(250)
+MODIFIES SQL DATA
+BEGIN
+  DECLARE n INT;
+  INSERT INTO screening_name_counters (metadata, counter) VALUES (metadata, counters)
+    ON DUPLICATE KEY UPDATE counter = counter + counters;
+  SELECT counter INTO n FROM screening_name_counters WHERE screening_name_counters.metadata = metadata;
+  RETURN CONCAT(metadata, '-DB', LPAD(n, 3, '0'));
+END //
 DELIMITER ;
+
+-- The compounds the reaction toolbar's search add-in finds by name.
+CREATE TABLE IF NOT EXISTS compounds (
+  name VARCHAR(200) PRIMARY KEY,
+  formula VARCHAR(100) NOT NULL,
+  mw DOUBLE NOT NULL,
+  structure TEXT NOT NULL
+);
+INSERT IGNORE INTO compounds (name, formula, mw, structure) VALUES
+  ('Methanol', 'CH4O', 32.04, '<CDXML><page><fragment id="1"><n id="2" p="0 0" Element="6"/><n id="3" p="14.4 0" Element="8"/><b id="4" B="2" E="3"/></fragment></page></CDXML>'),
+  ('Ethanol', 'C2H6O', 46.07, '<CDXML><page><fragment id="1"><n id="2" p="0 0" Element="6"/><n id="3" p="14.4 0" Element="6"/><n id="4" p="28.8 0" Element="8"/><b id="5" B="2" E="3"/><b id="6" B="3" E="4"/></fragment></page></CDXML>'),
+  ('Ethyl acetate', 'C4H8O2', 88.11, '<CDXML><page><fragment id="1"><n id="2" p="0 0" Element="6"/><n id="3" p="14.4 0" Element="6"/><n id="4" p="28.8 0" Element="8"/><n id="5" p="14.4 14.4" Element="8"/><n id="6" p="43.2 0" Element="6"/><n id="7" p="57.6 0" Element="6"/><b id="8" B="2" E="3"/><b id="9" B="3" E="4"/><b id="10" B="3" E="5" Order="2"/><b id="11" B="4" E="6"/><b id="12" B="6" E="7"/></fragment></page></CDXML>');
