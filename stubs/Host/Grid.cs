@@ -123,7 +123,7 @@ namespace LanveTec.ENStandard.Grid
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public class MeasurePropertyType : IPropertyType
+    public class MeasurePropertyType : NumericPropertyType
     {
         public MeasurePropertyType(Measure measure) { Measure = measure; }
         public Measure Measure { get; }

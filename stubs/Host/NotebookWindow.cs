@@ -43,6 +43,8 @@ namespace LanveTec.ENClient
             BuildMenus();
             tree.AfterSelect += delegate { if (!rebuilding && tree.SelectedNode != null && tree.SelectedNode.Tag != selected) SelectedSection = (ISection)tree.SelectedNode.Tag; };
             notebook.Collection.SectionsChanged += delegate { ValidateControls(); };
+            Application.Idle += RestoreModalState;
+            FormClosed += delegate { Application.Idle -= RestoreModalState; };
             ValidateControls();
             if (notebook.Collection.Sections.Count > 0)
                 SelectedSection = notebook.Collection.Sections[0];
@@ -129,6 +131,28 @@ namespace LanveTec.ENClient
         }
 
         #endregion
+
+        static readonly HashSet<Form> watched = new HashSet<Form>();
+
+        /// <summary>
+        /// Under Mono a modal dialog that ends by hiding (the add-ins' progress forms) leaves the
+        /// forms it disabled disabled. The host watches every form it sees when idle, and when one
+        /// is hidden it enables the topmost visible modal form, or every form when none is shown,
+        /// as Windows does.
+        /// </summary>
+        static void RestoreModalState(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => watched.Add(f)))
+            {
+                form.VisibleChanged += RestoreModalState;
+                form.Disposed += delegate(object s, EventArgs a) { watched.Remove((Form)s); };
+            }
+            List<Form> shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
+            Form modal = shown.LastOrDefault(f => f.Modal);
+            foreach (Form form in shown)
+                if (!form.Enabled && (modal == null || form == modal))
+                    form.Enabled = true;
+        }
 
         #region Menus and toolbar
 
