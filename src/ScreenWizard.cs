@@ -1105,7 +1105,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // Rows are added before the container and target checks. If either check fails, the
             // empty rows stay in the document without experiments.
             for (int cont = 0; cont <= count - 1; cont++)
-                screenDocument.Rows.Add(new ScreenDocumentRow(screenDocument));
+                screenDocument.InsertRow();
 
             ISectionSet currentSectionSet = this.sectionSetView.SectionSet;
 

@@ -67,5 +67,51 @@ namespace ScreeningTests
                 Assert.False(allowManual);
             }
         }
+        [Fact]
+        public void CreateScreeningSettingsAreStoredAndShownAgain()
+        {
+            const string menu = "Configure/Create Screening (Reaction)...";
+            string[] texts = { "rootNameTextBox", "webURLTextBox", "userNameTextBox", "passwordTextBox", "schemaNameTextBox", "functionNameTextBox", "xsltTextBox" };
+            string[] values = { "RUN-", "http://127.0.0.1:9999/", "chemist", "secret", "notebook", "next_name", "<xsl:stylesheet version='1.0' xmlns:xsl='http://www.w3.org/1999/XSL/Transform' />" };
+            using (TestNotebook t = new TestNotebook())
+            {
+                Dialogs.Answer(form =>
+                {
+                    for (int i = 0; i < texts.Length; i++)
+                        Find<TextBox>(form, texts[i]).Text = values[i];
+                    ComboBox naming = Find<ComboBox>(form, "namingComboBox");
+                    naming.SelectedItem = naming.Items.Cast<object>().Single(o => o.ToString() == "Database");
+                    ComboBox target = Find<ComboBox>(form, "targetSectionTypeComboBox");
+                    target.SelectedItem = target.Items.Cast<object>().Single(o => o.ToString() == "Summary");
+                    Find<CheckBox>(form, "createAsSiblingCheckBox").Checked = true;
+                    Find<CheckBox>(form, "allowTextEntryCheckBox").Checked = false;
+                    Dialogs.Click(form, "OK");
+                });
+                t.Window.MenuItem(menu).PerformClick();
+            }
+            using (TestNotebook t = new TestNotebook(emptyDatabase: false))
+            {
+                string[] shown = null;
+                string naming = null, source = null, target = null, subsection = null;
+                bool sibling = false, textEntry = true;
+                Dialogs.Answer(form =>
+                {
+                    shown = texts.Select(n => Find<TextBox>(form, n).Text).ToArray();
+                    naming = Find<ComboBox>(form, "namingComboBox").Text;
+                    source = Find<ComboBox>(form, "sourceSectionTypeComboBox").Text;
+                    target = Find<ComboBox>(form, "targetSectionTypeComboBox").Text;
+                    subsection = Find<ComboBox>(form, "targetSubSectionTypeComboBox").Text;
+                    sibling = Find<CheckBox>(form, "createAsSiblingCheckBox").Checked;
+                    textEntry = Find<CheckBox>(form, "allowTextEntryCheckBox").Checked;
+                    Dialogs.Click(form, "Cancel");
+                });
+                t.Window.MenuItem(menu).PerformClick();
+                Assert.Equal(values, shown);
+                Assert.Equal("Database", naming);
+                Assert.Equal(new[] { "Reaction", "Summary", "Experiment" }, new[] { source, target, subsection });
+                Assert.True(sibling);
+                Assert.False(textEntry);
+            }
+        }
     }
 }

@@ -180,18 +180,29 @@ namespace LanveTec.ENStandard.Chemistry.RxnToolBar
         SelectedStructure SelectedStructure { get; }
     }
 
-    /// <summary>Searches the compounds table by name; the chosen compound becomes the selection.</summary>
-    public class CompoundSearchAddin : ENAddin, IRxnToolBarAddin
+    /// <summary>
+    /// Searches the compounds table by name; the chosen compound becomes the selection. Its
+    /// configuration names the notebook properties that receive the compound's columns
+    /// (attributes name, formula and mw).
+    /// </summary>
+    public class CompoundSearchAddin : XmlConfigAddin, IRxnToolBarAddin
     {
-        public CompoundSearchAddin(IAddinHost host) : base(host) { }
+        public CompoundSearchAddin(IAddinHost host, XmlElement initialData) : base(host, initialData) { }
+
+        protected override void UpdateMembers(XmlElement contents) { ConfigXmlElement = (XmlElement)contents.Clone(); }
 
         public IRxnToolBarAddinControl CreateControl() { return new CompoundSearchControl(); }
 
+        /// <summary>The compounds whose name contains the text, with columns named as configured.</summary>
         internal DataTable Search(string name)
         {
             ENSConnection server = ((ENCConnection)Connection).Server;
-            return server.DataConnection.Execute("SELECT name, formula, molecular_weight, structure FROM compounds WHERE name LIKE @n ORDER BY name",
+            DataTable found = server.DataConnection.Execute("SELECT name, formula, mw, structure FROM compounds WHERE name LIKE @n ORDER BY name",
                 ":n", "%" + name + "%");
+            foreach (string column in new[] { "name", "formula", "mw" })
+                if (ConfigXmlElement.HasAttribute(column))
+                    found.Columns[column].ColumnName = ConfigXmlElement.GetAttribute(column);
+            return found;
         }
     }
 
@@ -226,7 +237,7 @@ namespace LanveTec.ENStandard.Chemistry.RxnToolBar
             query.Text = text;
             results.Items.Clear();
             foreach (DataRow row in addin.Search(text).Rows)
-                results.Items.Add(new ListViewItem(new[] { (string)row["name"], (string)row["formula"] }) { Tag = row });
+                results.Items.Add(new ListViewItem(new[] { row[0].ToString(), row[1].ToString() }) { Tag = row });
             container.Status = results.Items.Count + " compounds found";
             container.OnSelectionChanged();
         }
@@ -237,7 +248,7 @@ namespace LanveTec.ENStandard.Chemistry.RxnToolBar
 
         public bool HasSelection { get { return Selected != null; } }
 
-        public string SelectionName { get { return Selected == null ? null : (string)Selected["name"]; } }
+        public string SelectionName { get { return Selected == null ? null : Selected[0].ToString(); } }
 
         public SelectedStructure SelectedStructure
         {

@@ -136,22 +136,36 @@ namespace LanveTec.ENClient
 
         /// <summary>
         /// Under Mono a modal dialog that ends by hiding (the add-ins' progress forms) leaves the
-        /// forms it disabled disabled. The host watches every form it sees when idle, and when one
-        /// is hidden it enables the topmost visible modal form, or every form when none is shown,
-        /// as Windows does.
+        /// forms it disabled disabled. The host watches every form it sees (when idle, and when a
+        /// watched form is disabled by a new dialog), and when one is hidden it enables the
+        /// topmost visible modal form, or every form when none is shown, as Windows does.
         /// </summary>
         static void RestoreModalState(object sender, EventArgs e)
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => watched.Add(f)))
-            {
-                form.VisibleChanged += RestoreModalState;
-                form.Disposed += delegate(object s, EventArgs a) { watched.Remove((Form)s); };
-            }
+            WatchForms(sender, e);
             List<Form> shown = Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList();
             Form modal = shown.LastOrDefault(f => f.Modal);
             foreach (Form form in shown)
                 if (!form.Enabled && (modal == null || form == modal))
                     form.Enabled = true;
+        }
+
+        static void WatchForms(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => watched.Add(f)))
+            {
+                form.VisibleChanged += RestoreModalState;
+                form.EnabledChanged += FormEnabledChanged;
+                form.Disposed += delegate(object s, EventArgs a) { watched.Remove((Form)s); };
+            }
+        }
+
+        /// <summary>A watched form disabled by a new dialog: the dialog is watched once it is listed.</summary>
+        static void FormEnabledChanged(object sender, EventArgs e)
+        {
+            Form form = (Form)sender;
+            if (!form.Enabled && form.IsHandleCreated)
+                form.BeginInvoke((EventHandler)WatchForms, form, EventArgs.Empty);
         }
 
         #region Menus and toolbar
