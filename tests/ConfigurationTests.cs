@@ -7,14 +7,10 @@ namespace ScreeningTests
     /// <summary>The add-ins' Properties dialogs, opened from the window's Configure menu.</summary>
     public class ConfigurationTests
     {
-        static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
 
         static ListViewItem Item(Form form, string list, string text)
         {
-            return Find<ListView>(form, list).Items.Cast<ListViewItem>().Single(i => i.Text == text);
+            return Dialogs.Find<ListView>(form, list).Items.Cast<ListViewItem>().Single(i => i.Text == text);
         }
 
         [Fact]
@@ -30,11 +26,11 @@ namespace ScreeningTests
                     Item(form, "mappedPropertiesListView", "Comment").Checked = true;
                     Item(form, "mappedPropertiesListView", "Formula").Checked = false;
                     Item(form, "clearPropertiesListView", "Amount").Checked = true;
-                    ComboBox name = Find<ComboBox>(form, "targetPropertyNameComboBox");
+                    ComboBox name = Dialogs.Find<ComboBox>(form, "targetPropertyNameComboBox");
                     name.SelectedItem = name.Items.Cast<object>().Single(i => i.ToString() == "Comment");
-                    ComboBox structure = Find<ComboBox>(form, "structurePropertyComboBox");
+                    ComboBox structure = Dialogs.Find<ComboBox>(form, "structurePropertyComboBox");
                     structure.SelectedItem = structure.Items.Cast<object>().Single(i => i.ToString() == "Reagent");
-                    Find<CheckBox>(form, "allowManualCheckBox").Checked = false;
+                    Dialogs.Find<CheckBox>(form, "allowManualCheckBox").Checked = false;
                     Dialogs.Click(form, "OK");
                 });
                 t.Window.MenuItem(menu).PerformClick();
@@ -47,13 +43,13 @@ namespace ScreeningTests
                 bool wholeTable = true, allowManual = true;
                 Dialogs.Answer(form =>
                 {
-                    checkedProperties = Find<ListView>(form, "propertiesListView").CheckedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                    mappable = Find<ListView>(form, "mappedPropertiesListView").CheckedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                    clearable = Find<ListView>(form, "clearPropertiesListView").CheckedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                    name = Find<ComboBox>(form, "targetPropertyNameComboBox").Text;
-                    structure = Find<ComboBox>(form, "structurePropertyComboBox").Text;
-                    wholeTable = Find<CheckBox>(form, "useWholeTableCheckBox").Checked;
-                    allowManual = Find<CheckBox>(form, "allowManualCheckBox").Checked;
+                    checkedProperties = Dialogs.Find<ListView>(form, "propertiesListView").CheckedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    mappable = Dialogs.Find<ListView>(form, "mappedPropertiesListView").CheckedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    clearable = Dialogs.Find<ListView>(form, "clearPropertiesListView").CheckedItems.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    name = Dialogs.Find<ComboBox>(form, "targetPropertyNameComboBox").Text;
+                    structure = Dialogs.Find<ComboBox>(form, "structurePropertyComboBox").Text;
+                    wholeTable = Dialogs.Find<CheckBox>(form, "useWholeTableCheckBox").Checked;
+                    allowManual = Dialogs.Find<CheckBox>(form, "allowManualCheckBox").Checked;
                     Dialogs.Click(form, "Cancel");
                 });
                 t.Window.MenuItem(menu).PerformClick();
@@ -78,13 +74,13 @@ namespace ScreeningTests
                 Dialogs.Answer(form =>
                 {
                     for (int i = 0; i < texts.Length; i++)
-                        Find<TextBox>(form, texts[i]).Text = values[i];
-                    ComboBox naming = Find<ComboBox>(form, "namingComboBox");
+                        Dialogs.Find<TextBox>(form, texts[i]).Text = values[i];
+                    ComboBox naming = Dialogs.Find<ComboBox>(form, "namingComboBox");
                     naming.SelectedItem = naming.Items.Cast<object>().Single(o => o.ToString() == "Database");
-                    ComboBox target = Find<ComboBox>(form, "targetSectionTypeComboBox");
+                    ComboBox target = Dialogs.Find<ComboBox>(form, "targetSectionTypeComboBox");
                     target.SelectedItem = target.Items.Cast<object>().Single(o => o.ToString() == "Summary");
-                    Find<CheckBox>(form, "createAsSiblingCheckBox").Checked = true;
-                    Find<CheckBox>(form, "allowTextEntryCheckBox").Checked = false;
+                    Dialogs.Find<CheckBox>(form, "createAsSiblingCheckBox").Checked = true;
+                    Dialogs.Find<CheckBox>(form, "allowTextEntryCheckBox").Checked = false;
                     Dialogs.Click(form, "OK");
                 });
                 t.Window.MenuItem(menu).PerformClick();
@@ -96,13 +92,13 @@ namespace ScreeningTests
                 bool sibling = false, textEntry = true;
                 Dialogs.Answer(form =>
                 {
-                    shown = texts.Select(n => Find<TextBox>(form, n).Text).ToArray();
-                    naming = Find<ComboBox>(form, "namingComboBox").Text;
-                    source = Find<ComboBox>(form, "sourceSectionTypeComboBox").Text;
-                    target = Find<ComboBox>(form, "targetSectionTypeComboBox").Text;
-                    subsection = Find<ComboBox>(form, "targetSubSectionTypeComboBox").Text;
-                    sibling = Find<CheckBox>(form, "createAsSiblingCheckBox").Checked;
-                    textEntry = Find<CheckBox>(form, "allowTextEntryCheckBox").Checked;
+                    shown = texts.Select(n => Dialogs.Find<TextBox>(form, n).Text).ToArray();
+                    naming = Dialogs.Find<ComboBox>(form, "namingComboBox").Text;
+                    source = Dialogs.Find<ComboBox>(form, "sourceSectionTypeComboBox").Text;
+                    target = Dialogs.Find<ComboBox>(form, "targetSectionTypeComboBox").Text;
+                    subsection = Dialogs.Find<ComboBox>(form, "targetSubSectionTypeComboBox").Text;
+                    sibling = Dialogs.Find<CheckBox>(form, "createAsSiblingCheckBox").Checked;
+                    textEntry = Dialogs.Find<CheckBox>(form, "allowTextEntryCheckBox").Checked;
                     Dialogs.Click(form, "Cancel");
                 });
                 t.Window.MenuItem(menu).PerformClick();

@@ -9,15 +9,11 @@ namespace ScreeningTests
     /// <summary>LinkTableFields stamping a Sample's name into its tables, and the Properties dialogs of LinkTableFields and FillSummary.</summary>
     public class LinkAndSummaryTests
     {
-        static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
 
         /// <summary>Chooses the item with this text in a drop-down list, as a person would.</summary>
         static void Pick(Form form, string comboBox, string text)
         {
-            ComboBox combo = Find<ComboBox>(form, comboBox);
+            ComboBox combo = Dialogs.Find<ComboBox>(form, comboBox);
             combo.SelectedItem = combo.Items.Cast<object>().Single(i => i.ToString() == text);
         }
 
@@ -91,7 +87,7 @@ namespace ScreeningTests
                 bool stayedOpen = false;
                 Dialogs.Answer(form =>
                 {
-                    ComboBox property = Find<ComboBox>(form, "propertyComboBox");
+                    ComboBox property = Dialogs.Find<ComboBox>(form, "propertyComboBox");
                     shown = property.Text;
                     bool closed = false;
                     form.FormClosed += delegate { closed = true; };
@@ -110,7 +106,7 @@ namespace ScreeningTests
             using (TestNotebook t = new TestNotebook(emptyDatabase: false))
             {
                 string shown = null;
-                Dialogs.Answer(form => { shown = Find<ComboBox>(form, "propertyComboBox").Text; Dialogs.Click(form, "Cancel"); });
+                Dialogs.Answer(form => { shown = Dialogs.Find<ComboBox>(form, "propertyComboBox").Text; Dialogs.Click(form, "Cancel"); });
                 t.Window.MenuItem(menu).PerformClick();
                 Assert.Equal("Note", shown);
 
@@ -153,7 +149,7 @@ namespace ScreeningTests
                 string[] shown = null;
                 Dialogs.Answer(form =>
                 {
-                    shown = boxes.Select(n => Find<ComboBox>(form, n).Text).ToArray();
+                    shown = boxes.Select(n => Dialogs.Find<ComboBox>(form, n).Text).ToArray();
                     // Cancel too is refused while a choice is empty: choosing them again lets a
                     // choice that was not shown fail the assertion below instead of hanging here.
                     for (int i = 0; i < boxes.Length; i++)

@@ -96,6 +96,12 @@ namespace ScreeningTests
             timer.Start();
         }
 
+        /// <summary>The first control of this name below root.</summary>
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).First();
+        }
+
         public static IEnumerable<T> All<T>(Control root) where T : Control
         {
             foreach (Control c in root.Controls)
