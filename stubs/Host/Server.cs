@@ -119,9 +119,10 @@ namespace LanveTec.ENFramework.Server
                 return command.ExecuteNonQuery();
         }
 
+        /// <summary>Runs a query into a table named "Table", as a data adapter's fill names it.</summary>
         public DataTable Execute(string sql, params object[] namesAndValues)
         {
-            DataTable table = new DataTable();
+            DataTable table = new DataTable("Table");
             using (IDataReader reader = ExecuteReader(sql, namesAndValues))
                 table.Load(reader);
             return table;
