@@ -96,6 +96,24 @@ namespace ScreeningTests
             timer.Start();
         }
 
+        /// <summary>
+        /// Runs the action once the form takes input again: after a progress dialog the host
+        /// enables its owner when the owner's message loop is back, not before.
+        /// </summary>
+        public static void WhenEnabled(Form form, Action action)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                if (!form.Enabled)
+                    return;
+                timer.Stop();
+                timer.Dispose();
+                action();
+            };
+            timer.Start();
+        }
+
         /// <summary>The first control of this name below root.</summary>
         public static T Find<T>(Control root, string name) where T : Control
         {
