@@ -215,15 +215,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return null;
         }
 
-        /// <summary>Writes a value into a data row's field and raises CellValueChanged.</summary>
-        public void SetRowCellValue(int rowHandle, GridColumn column, object value)
-        {
-            if (column == null || !IsDataRow(rowHandle)) return;
-            DataRow row = dataRows[rowHandle];
-            object stored = Store(row, column, value);
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, stored));
-        }
-
         /// <summary>Handles of the data rows that have a selected cell, in ascending order.
         /// Without MultiSelect, the focused data row.</summary>
         public int[] GetSelectedRows()
