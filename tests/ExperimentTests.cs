@@ -201,6 +201,36 @@ namespace ScreeningTests
         }
 
         [Fact]
+        public void ForAHostedSectionTheContainerIsMadeBesideItsHostWhenCreateAsSiblingIsSet()
+        {
+            using (TestNotebook t = new TestNotebook())
+            {
+                foreach (bool sibling in new[] { false, true })
+                {
+                    ISection host = t.AddSection("Experiments");
+                    ISection reaction = t.AddHosted(host, "Reaction");
+                    Dialogs.Answer(form =>
+                    {
+                        Dialogs.Find<CheckBox>(form, "createAsSiblingCheckBox").Checked = sibling;
+                        Dialogs.Click(form, "OK");
+                    });
+                    t.Window.MenuItem("Configure/Create Screening (Reaction)...").PerformClick();
+                    RunWizard(t, wizard =>
+                    {
+                        TickAll(ToLastPage(wizard, 2, null, "Conditions", "Temperature"));
+                        Assert.Empty(Finish(wizard));
+                        Assert.True(wizard.ClickCancel());
+                    });
+
+                    ISection container;
+                    ISectionSet set = sibling ? t.Notebook.Collection.Sections : reaction.SectionSet;
+                    Assert.True(set.TryGet(Document(reaction).EnumerationContainerSectionName, out container));
+                    Assert.Equal(Document(reaction).Rows.Select(r => r.TargetSectionName), ((Subsection)container.SectionCells["Experiments"].Tag).HostedSectionSet.Select(e => e.Name));
+                }
+            }
+        }
+
+        [Fact]
         public void ExperimentsAreNamedFixedFromTheDatabaseOrFromTheWebService()
         {
             using (TestNotebook t = new TestNotebook())
@@ -297,7 +327,7 @@ namespace ScreeningTests
         }
 
         [Fact]
-        public void ExperimentDrawingsHoldTheStructuresOfTheScreenedMaterials()
+        public void ExperimentsHoldTheStructuresAndMappedValuesOfTheScreenedMaterials()
         {
             using (TestNotebook t = new TestNotebook())
             {
@@ -331,11 +361,12 @@ namespace ScreeningTests
                 ISectionSet experiments = Experiments(t, document);
                 Dictionary<string, string> template = Fragments(((ChemicalStructure)experiments[0].SectionConfiguration.DefaultData.SectionCells["Reaction Drawing"].Tag).Cdxml);
                 Assert.Equal("6 8", template["10"]);
-                foreach (var expected in new[] { Tuple.Create("Ethanol", "6 6 8"), Tuple.Create("Ethyl acetate", "6 6 8 8 6 6") })
+                foreach (var expected in new[] { Tuple.Create("Ethanol", "6 6 8", "C2H6O"), Tuple.Create("Ethyl acetate", "6 6 8 8 6 6", "C4H8O2") })
                 {
                     ISection experiment;
                     Assert.True(experiments.TryGet(document.Rows.Single(r => r[1].Value == expected.Item1).TargetSectionName, out experiment));
                     Assert.Equal(expected.Item1, Value(experiment, "Reagents", "Reagent"));
+                    Assert.Equal(expected.Item3, Value(experiment, "Reagents", "Formula"));
                     TableRow catalyst = ((TableSectionCell)experiment.SectionCells["Reagents"].Tag).TableRows[0];
                     Dictionary<string, string> fragments = Fragments(((ChemicalStructure)experiment.SectionCells["Reaction Drawing"].Tag).Cdxml);
                     Assert.False(fragments.ContainsKey("10"));
