@@ -86,12 +86,15 @@ namespace ScreeningTests
                 if (form == null)
                     return;
                 seen.Add(form);
-                queue.Dequeue()(form);
+                // Stopped before the last handler runs: a dialog that the handler's own clicks show
+                // (a progress dialog) is not one to answer.
+                Action<Form> handler = queue.Dequeue();
                 if (queue.Count == 0)
                 {
                     timer.Stop();
                     timer.Dispose();
                 }
+                handler(form);
             };
             timer.Start();
         }

@@ -45,6 +45,8 @@ namespace LanveTec.ENClient
             notebook.Collection.SectionsChanged += delegate { ValidateControls(); };
             Application.Idle += RestoreModalState;
             FormClosed += delegate { Application.Idle -= RestoreModalState; };
+            // Watched from the start: Idle may come only after the first dialogs have been answered.
+            Watch(this);
             ValidateControls();
             if (notebook.Collection.Sections.Count > 0)
                 SelectedSection = notebook.Collection.Sections[0];
@@ -136,7 +138,7 @@ namespace LanveTec.ENClient
 
         /// <summary>
         /// Under Mono a modal dialog that ends by hiding (the add-ins' progress forms) leaves the
-        /// forms it disabled disabled. The host watches every form it sees (when idle, and when a
+        /// forms it disabled disabled. The host watches itself and every form it sees (when idle, and when a
         /// watched form is disabled by a new dialog), and when one is hidden it enables the
         /// topmost visible modal form, or every form when none is shown, as Windows does.
         /// </summary>
@@ -152,12 +154,17 @@ namespace LanveTec.ENClient
 
         static void WatchForms(object sender, EventArgs e)
         {
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => watched.Add(f)))
-            {
-                form.VisibleChanged += RestoreModalState;
-                form.EnabledChanged += FormEnabledChanged;
-                form.Disposed += delegate(object s, EventArgs a) { watched.Remove((Form)s); };
-            }
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                Watch(form);
+        }
+
+        static void Watch(Form form)
+        {
+            if (!watched.Add(form))
+                return;
+            form.VisibleChanged += RestoreModalState;
+            form.EnabledChanged += FormEnabledChanged;
+            form.Disposed += delegate(object s, EventArgs a) { watched.Remove((Form)s); };
         }
 
         /// <summary>A watched form disabled by a new dialog: the dialog is watched once it is listed.</summary>
