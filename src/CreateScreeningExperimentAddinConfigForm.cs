@@ -49,11 +49,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 sourceSectionTypeComboBox.Items.Add(st);
             }
 
-            // A stored section type is selected again; with none stored the list stays without a
-            // selection, so OK keeps it unset rather than picking the first type by chance.
-            SelectSectionType(targetSectionTypeComboBox, ConfigObj.TargetSectionType.SectionType);
-            SelectSectionType(targetSubSectionTypeComboBox, ConfigObj.TargetSubSectionType.SectionType);
-            SelectSectionType(sourceSectionTypeComboBox, ConfigObj.SourceSectionType.SectionType);
+            // A stored section type is selected again; with none stored (or one no longer listed)
+            // the list stays without a selection, so OK keeps it unset.
+            targetSectionTypeComboBox.SelectedItem = ConfigObj.TargetSectionType.SectionType;
+            targetSubSectionTypeComboBox.SelectedItem = ConfigObj.TargetSubSectionType.SectionType;
+            sourceSectionTypeComboBox.SelectedItem = ConfigObj.SourceSectionType.SectionType;
 
             if (targetSectionTypeComboBox.Items.Count == 0)
             {
@@ -62,20 +62,6 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             }
         }
 
-        /// <summary>
-        /// Null or a type the list does not hold leaves the combo box without a selection.
-        /// </summary>
-        private static void SelectSectionType(ComboBox comboBox, ISectionType sectionType)
-        {
-            if (sectionType != null && comboBox.Items.Contains(sectionType))
-            {
-                comboBox.SelectedItem = sectionType;
-            }
-            else
-            {
-                comboBox.SelectedIndex = -1;
-            }
-        }
         #endregion
 
         private void okButton_Click(object sender, EventArgs e)
