@@ -323,7 +323,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 						}
 					}
 					string structure = Structure(property, value);
-					if (structure != null) {
+					if (!string.IsNullOrEmpty(structure)) {
 						StructureUpdateUtils.UpdateReactionDrawing(tableRow, structure);
 					}
 				}

@@ -242,6 +242,12 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // fit.
             gridView1.IndicatorWidth = 40;
             
+            SetColumnProperties();
+
+        }
+
+        void SetColumnProperties()
+        {
             foreach (Property axp in mTag.Properties)
             {
                 // Addin #502  : Wrong hyperlink in the cell of Biology experiment and Property table
@@ -252,7 +258,6 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 if (axp.IsReadOnly)
                     SetReadOnlyProperty(axp.Index);
             }
-
         }
 
         void SetLinkFormatProperty(int index)
@@ -395,7 +400,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     }
                     else
                     {
-                        if (this.gridView1.FocusedRowHandle > 0)
+                        if (this.gridView1.FocusedRowHandle > -1)
                             rows.Add(mTag.Rows[this.gridView1.GetDataSourceRowIndex(this.gridView1.FocusedRowHandle)]);
 
                     }
@@ -516,10 +521,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // table order keeps matching property order. For example, property index 1 in a table
             // A, B, C gives A, new, B, C. The grid columns are then regenerated from the table.
             DataColumn dc = dt.Columns.Add(e.Property.Name);
-            int defafultColOrdinal = dc.Ordinal;
             dc.SetOrdinal(e.Property.Index);
             this.gridView1.PopulateColumns(dt);
-            this.gridView1.Columns[defafultColOrdinal].VisibleIndex = e.Property.Index;
+            this.gridView1.Columns[dc.Ordinal].VisibleIndex = e.Property.Index;
+            SetColumnProperties();
             
         }
 
@@ -530,6 +535,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // handles line up with the table again.
             dt.Columns.RemoveAt(e.OldIndex);
             this.gridView1.PopulateColumns(dt);
+            SetColumnProperties();
         }
 
         void ScreenDocumentControl_ColumnRenamed(object sender, PropertyEventArgs e)
@@ -539,6 +545,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // name.
             dt.Columns[e.Property.Index].ColumnName = e.Property.Name;
             this.gridView1.PopulateColumns(dt);
+            SetColumnProperties();
         }
 
        

@@ -17,7 +17,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         private string unitType;
         private double minVal;
         private double maxVal;
-        private int stepVal;
+        private double stepVal;
         private Boolean textCanAdd;
         private List<String> structureList;
         private List<ScreenDocumentMappedProperty> mappedProperties;
@@ -35,7 +35,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             set { maxVal = value; }
         }
 
-        public int StepValue
+        public double StepValue
         {
             get { return stepVal; }
             set { stepVal = value; }
@@ -110,10 +110,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             {
                 this.MaxValue = tempResult;
             }
-            int tempResult1;
-            if (int.TryParse(contents.GetAttribute("stepVal"), out tempResult1))
+            if (Double.TryParse(contents.GetAttribute("stepVal"), out tempResult))
             {
-                this.StepValue = tempResult1;
+                this.StepValue = tempResult;
             }
             Boolean tempResult2;
             if (Boolean.TryParse(contents.GetAttribute("textCanAdd"), out tempResult2)){

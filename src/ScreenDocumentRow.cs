@@ -124,6 +124,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         void ScreenDocumentRow_ColumnDeleted(object sender, PropertyDeletedEventArgs e)
         {
+            // Every document of the field raises the event; a row acts only on its own document's.
+            if (sender != this.screenDocument)
+                return;
             // Uses the column's index from before removal, since the column is already gone from
             // Properties.
             this.cells.RemoveAt(e.OldIndex);
@@ -131,6 +134,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         void ScreenDocumentRow_ColumnAdded(object sender, PropertyEventArgs e)
         {
+            if (sender != this.screenDocument)
+                return;
             // Inserts at the new column's index so later cells shift right with their columns.
             this.cells.Insert(e.Property.Index, new ScreenDocumentCell(this));
         }

@@ -2557,7 +2557,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         {
             DevExpress.XtraGrid.Views.Grid.GridView view = sender as DevExpress.XtraGrid.Views.Grid.GridView;
             // Rows that already have an experiment are read-only.
-            if (view != null && view.FocusedRowHandle >= 0 && !string.IsNullOrEmpty(view.GetRowCellValue(view.FocusedRowHandle, view.Columns["Experiment"]) as string))
+            if (view != null && experimentColumn != null && view.FocusedRowHandle >= 0 && !string.IsNullOrEmpty(view.GetRowCellValue(view.FocusedRowHandle, view.Columns[experimentColumn.ColumnName]) as string))
             {
                 e.Cancel = true;
             }

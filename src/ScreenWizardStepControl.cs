@@ -238,7 +238,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             }
 
                         }
-
+                        // An item without a structure holds an empty entry, so that structures
+                        // stay at the positions of their values in TextVals.
+                        if (parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList.Count == i)
+                            parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList.Add(string.Empty);
                     }
                     parentWizard.ExperimentsData[experimentIndex].TextVals.Add(this.materialsListView.Items[i].Text);
                 }
@@ -512,7 +515,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 this.LoadACXMaterialButton.Enabled = true;
                 this.LoadSDMaterialButton.Enabled = true;
 
-                this.buttonAddItem.Visible = materialsListView.ContextMenuStrip.Items[AddItemtoolStripMenuItem.Name].Visible;
+                this.buttonAddItem.Visible = materialsListView.ContextMenuStrip.Items[AddItemtoolStripMenuItem.Name].Available;
                 this.buttonRemoveItem.Visible = false;
             }
             else

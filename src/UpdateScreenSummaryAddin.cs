@@ -275,7 +275,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         /// <summary>
         /// Deletes the summary row whose target is the deleted experiment section, within the
-        /// screen document that enumerates that subsection's section type.
+        /// screen document that enumerates that subsection's owning section.
         /// </summary>
         private void iSectionType_SectionDeleted(object sender, SectionEventArgs e)
         {
@@ -285,7 +285,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             if (!(e.Section.SectionSet.Container is Subsection))
                 return;
 
-            string enumSectionName = ((ISectionType)((Subsection)e.Section.SectionSet.Container).SectionCell.Field.Container).Name;
+            string enumSectionName = ((Subsection)e.Section.SectionSet.Container).SectionCell.Section.Name;
 
             string targetSectionName = e.Section.Name;
             foreach (ISection section in sectionSet)

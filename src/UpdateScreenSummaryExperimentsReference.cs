@@ -63,6 +63,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                 screenDoc.ScreeningType = ScreeningType.Local;
                                 screenDoc.Rows.Clear();
                                 screenDoc.EnumerationContainerSectionName = string.Empty;
+                                screenDoc.NotifyChanges();
                                 break;
                             }
                             else
@@ -110,6 +111,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                                 screenDoc.ScreeningType = ScreeningType.Local;
                                                 screenDoc.Rows.Clear();
                                                 screenDoc.EnumerationContainerSectionName = string.Empty;
+                                                screenDoc.NotifyChanges();
                                                 break;
                                             }
                                             else

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
@@ -180,6 +181,8 @@ namespace ScreeningTests
                     foreach (int row in new[] { 0, 4 })
                         view.PerformEdit(row, view.Columns["Select"], "True");
                     Assert.Empty(Finish(wizard));
+                    // A row that has an experiment is not edited.
+                    Assert.False(view.PerformEdit(0, view.Columns[1], "99"));
                     Assert.True(wizard.ClickCancel());
                 });
                 Assert.Single(refused, m => m.StartsWith("Please select the rows"));
@@ -230,6 +233,12 @@ namespace ScreeningTests
             }
         }
 
+        /// <summary>The names the window's tree shows, nested ones included.</summary>
+        static IEnumerable<string> TreeNames(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n.Text }.Concat(TreeNames(n.Nodes)));
+        }
+
         [Fact]
         public void ExperimentsAreNamedFixedFromTheDatabaseOrFromTheWebService()
         {
@@ -256,9 +265,9 @@ namespace ScreeningTests
                             TickAll(ToLastPage(wizard, 2, null, "Conditions", "Temperature"));
                             if (naming != "Fixed")
                             {
-                                t.Notebook.Client.IsConnected = false;
+                                t.Window.MenuItem("File/Work Offline").PerformClick();
                                 refused = Finish(wizard);
-                                t.Notebook.Client.IsConnected = true;
+                                t.Window.MenuItem("File/Work Offline").PerformClick();
                                 createdOffline = Document(reaction).Rows.Any(r => !string.IsNullOrEmpty(r.TargetSectionName));
                             }
                             Assert.Empty(Finish(wizard));
@@ -273,6 +282,7 @@ namespace ScreeningTests
                         string source = System.Text.RegularExpressions.Regex.Escape(reaction.Name);
                         string pattern = naming == "Fixed" ? "^EXP[0-9]+$" : naming == "Database" ? "^" + source + "-DB[0-9]{3}$" : "^" + source + "-[0-9]+$";
                         Assert.All(names, n => Assert.Matches(pattern, n));
+                        Assert.All(names, n => Assert.Contains(n, TreeNames(Dialogs.All<TreeView>(t.Window).Single().Nodes)));
                     }
                 }
                 finally
@@ -329,6 +339,8 @@ namespace ScreeningTests
         [Fact]
         public void ExperimentsHoldTheStructuresAndMappedValuesOfTheScreenedMaterials()
         {
+            string sdf = Path.Combine(Path.GetTempPath(), "methanol.sdf");
+            File.WriteAllText(sdf, WizardTests.Molfile + "> <Reagent>\nMethanol\n\n> <Formula>\nCH4O\n\n$$$$\n");
             using (TestNotebook t = new TestNotebook())
             {
                 ISection reaction = AddReaction(t);
@@ -336,7 +348,7 @@ namespace ScreeningTests
                 {
                     GridView view = ToLastPage(wizard, 1, step =>
                     {
-                        Dialogs.Find<ListView>(step, "materialsListView").Items.Clear();
+                        // The template's Catalyst stays first; Methanol comes from an SD file (its carbon has no Element).
                         Dialogs.Answer(add =>
                         {
                             CompoundSearchControl search = Dialogs.All<CompoundSearchControl>(add).Single(c => c.Visible);
@@ -350,6 +362,12 @@ namespace ScreeningTests
                             add.Close();
                         });
                         Dialogs.All<Button>(step).Single(b => b.Text == "Load from Database").PerformClick();
+                        Dialogs.Answer(open =>
+                        {
+                            Dialogs.All<ComboBox>(open).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sdf;
+                            Dialogs.Click(open, "Open");
+                        });
+                        Dialogs.Find<Button>(step, "LoadSDMaterialButton").PerformClick();
                     }, "Catalyst", "Reagent");
                     TickAll(view);
                     Assert.Empty(Finish(wizard));
@@ -357,11 +375,14 @@ namespace ScreeningTests
                 });
 
                 ScreenDocument document = Document(reaction);
-                Assert.Equal(new[] { "Ethanol", "Ethyl acetate" }, document.Rows.Select(r => r[1].Value));
+                Assert.Equal(new[] { "Catalyst", "Ethanol", "Ethyl acetate", "Methanol" }, document.Rows.Select(r => r[1].Value));
                 ISectionSet experiments = Experiments(t, document);
                 Dictionary<string, string> template = Fragments(((ChemicalStructure)experiments[0].SectionConfiguration.DefaultData.SectionCells["Reaction Drawing"].Tag).Cdxml);
                 Assert.Equal("6 8", template["10"]);
-                foreach (var expected in new[] { Tuple.Create("Ethanol", "6 6 8", "C2H6O"), Tuple.Create("Ethyl acetate", "6 6 8 8 6 6", "C4H8O2") })
+                ISection unchanged;
+                Assert.True(experiments.TryGet(document.Rows[0].TargetSectionName, out unchanged));
+                Assert.Equal(template, Fragments(((ChemicalStructure)unchanged.SectionCells["Reaction Drawing"].Tag).Cdxml));
+                foreach (var expected in new[] { Tuple.Create("Ethanol", "6 6 8", "C2H6O"), Tuple.Create("Ethyl acetate", "6 6 8 8 6 6", "C4H8O2"), Tuple.Create("Methanol", " 8", "CH4O") })
                 {
                     ISection experiment;
                     Assert.True(experiments.TryGet(document.Rows.Single(r => r[1].Value == expected.Item1).TargetSectionName, out experiment));

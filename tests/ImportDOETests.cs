@@ -1,6 +1,9 @@
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Grid;
 using LanveTec.CynoVel.ConditionScreeningAddins;
 using LanveTec.ENFramework;
 using Xunit;
@@ -47,6 +50,9 @@ namespace ScreeningTests
                 Import(t, Path.Combine(folder, "dex7.xml"));
                 Assert.Equal(new[] { "20", "40" }, document.Rows.Select(r => r["Temperature"].Value));
                 Assert.Equal(new[] { "Water", "Ethanol" }, document.Rows.Select(r => r["Solvent"].Value));
+                // The section's grid shows the imported rows.
+                GridView view = (GridView)Dialogs.All<GridControl>(t.FieldControl<Control>("Screening")).Single().MainView;
+                Assert.Equal("Ethanol", view.GetRowCellValue(1, view.Columns.Cast<GridColumn>().First(c => c.FieldName == "Solvent")));
 
                 string message = null;
                 Import(t, Path.Combine(folder, "layout.xml"), form => { message = Dialogs.MessageText(form); Dialogs.Click(form, "OK"); });

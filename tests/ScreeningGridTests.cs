@@ -51,11 +51,22 @@ namespace ScreeningTests
             return view.PerformClick(new Point(r.X + 3, r.Y + 3), MouseButtons.Right);
         }
 
+        static GridColumn Column(GridView view, string name)
+        {
+            return view.Columns.Cast<GridColumn>().First(c => c.FieldName == name);
+        }
+
         [Fact]
         public void EditingTheGridChangesTheScreeningDocument()
         {
             using (TestNotebook t = new TestNotebook())
             {
+                // Another screening of the field: its rows keep their cells while this one's columns change.
+                ScreenDocument other = Document(t.AddSection("Reaction"));
+                other.AddColumn("Ligand");
+                other.InsertRow();
+                other.Rows[0][1].SetCellValue("XPhos");
+
                 ISection section = t.AddSection("Reaction");
                 ScreenDocument document = Document(section);
                 GridView view = View(t);
@@ -76,8 +87,20 @@ namespace ScreeningTests
                 Assert.False(okEnabledWhileEmpty);
                 Assert.NotNull(SavedXml(document).SelectSingleNode("property[@name='Yield']"));
 
-                Assert.True(view.PerformEdit(1, view.Columns.Cast<GridColumn>().First(c => c.FieldName == "Yield"), "80%"));
+                Assert.True(view.PerformEdit(1, Column(view, "Yield"), "80%"));
                 Assert.Equal("80%", SavedXml(document).SelectNodes("row")[1].SelectNodes("cell")[0].InnerText);
+
+                // A column added after Experiment stands there in the grid too; Experiment stays read-only.
+                Dialogs.Answer(form =>
+                {
+                    Dialogs.All<TextBox>(form).Single().Text = "Pd source";
+                    Dialogs.Click(form, "OK");
+                });
+                ClickMenu(RightClickHeader(view, "Experiment"), "Add Column");
+                Assert.Equal(new[] { "Experiment", "Pd source", "Yield" }, document.Properties.Select(p => p.Name));
+                Assert.Equal(document.Properties.Select(p => p.Name), view.Columns.Cast<GridColumn>().Where(c => c.VisibleIndex >= 0).OrderBy(c => c.VisibleIndex).Select(c => c.FieldName));
+                Assert.False(view.PerformEdit(0, Column(view, "Experiment"), "EXP9"));
+                Assert.True(view.PerformEdit(1, Column(view, "Pd source"), "Pd(OAc)2"));
 
                 Dialogs.Answer(form =>
                 {
@@ -86,16 +109,21 @@ namespace ScreeningTests
                 });
                 ClickMenu(RightClickHeader(view, "Yield"), "Rename Column");
                 Assert.NotNull(SavedXml(document).SelectSingleNode("property[@name='Conversion']"));
-                Assert.Equal("80%", document.Rows[1][1].Value);
+                Assert.Equal("80%", document.Rows[1]["Conversion"].Value);
 
                 Dialogs.Answer(form => Dialogs.Click(form, "OK"));
                 ClickMenu(RightClickHeader(view, "Conversion"), "Remove Column");
                 Assert.Null(SavedXml(document).SelectSingleNode("property[@name='Conversion']"));
 
+                // With no cell selected, the focused first row is removed.
+                Dialogs.All<DataGridView>(view.GridControl).Single().ClearSelection();
                 view.FocusedRowHandle = 0;
                 Dialogs.Answer(form => Dialogs.Click(form, "Yes"));
                 ClickMenu(menu, "Remove Row");
                 Assert.Equal(1, SavedXml(document).SelectNodes("row").Count);
+                Assert.Equal("Pd(OAc)2", document.Rows[0]["Pd source"].Value);
+
+                Assert.Equal("XPhos", SavedXml(other).SelectSingleNode("row/cell").InnerText);
             }
         }
         [Fact]
@@ -110,6 +138,7 @@ namespace ScreeningTests
                 t.Window.MenuItem("File/Save").PerformClick();
                 document.Rows[0][1].SetCellValue("75%");
                 document.InsertRow();
+                t.AddSection("Reaction");
                 t.Window.MenuItem("File/Save").PerformClick();
             }
 
@@ -120,17 +149,31 @@ namespace ScreeningTests
                 Assert.Equal(new[] { "Experiment", "Yield" }, document.Properties.Select(p => p.Name));
                 Assert.Equal(2, document.Rows.Count);
                 Assert.Equal("75%", document.Rows[0][1].Value);
-
                 SectionCell cell = section.SectionCells["Screening"];
                 IList<int> versions = t.Notebook.Server.GetVersionKeys(cell);
                 Assert.Equal(2, versions.Count);
+
+                // The second Reaction, untouched: its template reagents and drawing were saved with
+                // it, and a save without changes adds no version of its screening.
+                ISection untouched = t.Notebook.Collection.Sections[1];
+                Assert.NotEmpty(((LanveTec.ENStandard.Grid.TableSectionCell)untouched.SectionCells["Reagents"].Tag).TableRows);
+                Assert.Contains("fragment", ((LanveTec.ENStandard.Chemistry.ChemicalStructure)untouched.SectionCells["Reaction Drawing"].Tag).Cdxml);
+                t.Window.MenuItem("File/Save").PerformClick();
+                Assert.Single(t.Notebook.Server.GetVersionKeys(untouched.SectionCells["Screening"]));
+
                 using (Form old = t.Window.ShowVersion(cell, versions[0]))
                 {
+                    old.Show();
                     ScreenDocument first = (ScreenDocument)((ENFieldControl)old.Controls[0]).SectionCell.Tag;
                     Assert.Single(first.Rows);
                     Assert.Equal("50%", first.Rows[0][1].Value);
                     Assert.False(first.IsEditable);
+                    Assert.False(old.Controls[0].Enabled);
+                    old.Close();
                 }
+                // The closed version window no longer follows the field's edits.
+                Assert.True(View(t).PerformEdit(1, Column(View(t), "Yield"), "90%"));
+                Assert.Equal("90%", document.Rows[1][1].Value);
             }
         }
 

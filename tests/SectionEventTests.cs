@@ -16,11 +16,13 @@ namespace ScreeningTests
     {
         /// <summary>
         /// A Reaction whose screening targets an experiment made with the host's own commands:
-        /// Volume of the first reagent (mL) and the Temperature condition (°C) are screened.
+        /// Volume of the first reagent (mL) and the Temperature condition (°C) are screened. The
+        /// experiment stands in a second container, "Experiments 2".
         /// </summary>
         static ScreenDocument Screening(TestNotebook t, string type, out ISection reaction, out ISection container, out ISection experiment)
         {
             reaction = t.AddSection("Reaction");
+            t.AddSection("Experiments");
             container = t.AddSection("Experiments");
             experiment = t.AddHosted(container, "Experiment");
             ScreenDocument document = (ScreenDocument)reaction.SectionCells["Screening"].Tag;
@@ -99,6 +101,7 @@ namespace ScreeningTests
                 ISection other = t.AddSection("Reaction");
                 ScreenDocument local = (ScreenDocument)other.SectionCells["Screening"].Tag;
                 local.Value = Xml(duplicate.Value.OuterXml.Replace("type=\"Duplicate\"", "type=\"Local\""));
+                t.Menu("File/Save");
 
                 t.Window.SelectedSection = container;
                 t.Menu("Section/Delete");
@@ -107,6 +110,15 @@ namespace ScreeningTests
                 Assert.Empty(duplicate.Rows);
                 Assert.Equal(2, local.Rows.Count);
                 Assert.All(local.Rows, r => Assert.Equal(string.Empty, r.TargetSectionName));
+                t.Menu("File/Save");
+            }
+
+            // The reset Duplicate screening was saved again.
+            using (TestNotebook t = new TestNotebook(emptyDatabase: false))
+            {
+                ScreenDocument duplicate = (ScreenDocument)t.Notebook.Collection.Sections[0].SectionCells["Screening"].Tag;
+                Assert.Equal("Local", duplicate.Value.DocumentElement.GetAttribute("type"));
+                Assert.Empty(duplicate.Rows);
             }
         }
 

@@ -9,7 +9,8 @@ passed=0; failed=0; status=0
 for class in $(grep -ho "public class [A-Za-z]*Tests\b" tests/*.cs | awk '{print $3}' | sort); do
   out=$(timeout 600 dotnet test tests/Tests.csproj --no-build --filter "FullyQualifiedName~ScreeningTests.$class" 2>&1)
   rc=$?
-  echo "$out" | grep -E "Failed |Error Message|^\s+at ScreeningTests|Passed!|Failed!" | head -40
+  # Each failing test's name, message and stack (up to the next test or the summary), then the summary.
+  echo "$out" | awk '/^ *Failed [A-Za-z]/ { p = 1 } /^ *(Passed|Failed)!/ { p = 0; print } p' | head -200
   p=$(echo "$out" | grep -Eo 'Passed: *[0-9]+' | tail -1 | grep -Eo '[0-9]+'); f=$(echo "$out" | grep -Eo 'Failed: *[0-9]+' | tail -1 | grep -Eo '[0-9]+')
   passed=$((passed + ${p:-0})); failed=$((failed + ${f:-0}))
   if [ $rc -ne 0 ]; then status=1; [ -z "$f" ] && { echo "$class: no result (rc=$rc)"; failed=$((failed + 1)); }; fi

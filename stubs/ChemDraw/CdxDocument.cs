@@ -105,11 +105,12 @@ namespace ChemDrawControlConst11
 
     static XDocument Parse(string text, XElement settings)
     {
-      text = (text ?? "").Trim('\uFEFF', ' ', '\r', '\n', '\t');
-      if (text.Length == 0) return new XDocument(new XElement("CDXML", new XElement("page")));
-      if (text[0] == '<')
+      // Trimmed only to tell CDXML from a molfile, whose lines count from the first, blank or not.
+      string trimmed = (text ?? "").Trim('\uFEFF', ' ', '\r', '\n', '\t');
+      if (trimmed.Length == 0) return new XDocument(new XElement("CDXML", new XElement("page")));
+      if (trimmed[0] == '<')
       {
-        XDocument doc = XDocument.Parse(text);
+        XDocument doc = XDocument.Parse(trimmed);
         doc.DocumentType?.Remove();
         return doc;
       }

@@ -231,7 +231,7 @@ namespace LanveTec.ENFramework.Client
         /// <summary>Raised when sections are added, removed or renamed, for views.</summary>
         public event EventHandler Changed;
 
-        void OnChanged()
+        internal void OnChanged()
         {
             Changed?.Invoke(this, EventArgs.Empty);
             Collection?.OnSectionsChanged();

@@ -153,7 +153,11 @@ namespace LanveTec.ENFramework
         public string Name
         {
             get { return name; }
-            set { name = value; }
+            set
+            {
+                name = value;
+                (SectionSet as ENCSectionSet)?.OnChanged();
+            }
         }
 
         public Key Key { get; internal set; }
@@ -225,6 +229,7 @@ namespace LanveTec.ENFramework
     public class SectionCell : ISectionCell
     {
         object tag;
+        bool created;
 
         public SectionCell(ISection section, IField field)
         {
@@ -242,12 +247,20 @@ namespace LanveTec.ENFramework
         /// <summary>The cell's XML as last loaded or saved, read when the tag is built.</summary>
         public XmlElement Data { get; set; }
 
+        /// <summary>
+        /// The cell object, built on first use from Data: unsaved when Data came as "create" data,
+        /// saved when it was read from the database.
+        /// </summary>
         public object Tag
         {
             get
             {
                 if (tag == null && Field.Tag is IENFieldType type)
+                {
                     tag = type.CreateSectionCell(this);
+                    if (tag is LanveTec.ENStandard.ENSectionCell content)
+                        content.Saved = !created;
+                }
                 return tag;
             }
             set { tag = value; }
@@ -256,6 +269,7 @@ namespace LanveTec.ENFramework
         internal void Load(XmlElement contents, string format)
         {
             Data = contents;
+            created = format == "create";
             if (tag is IENSectionCell content)
                 content.SetData(format, contents);
             else

@@ -1,7 +1,7 @@
 // Stand-in for the host notebook program's window (namespace LanveTec.ENClient): the sections in a
 // tree (hosted sections under their container), the selected section's fields with their controls,
 // a toolbar built from the command add-ins, a Configure menu for the configurable add-ins, the
-// host's own section commands, Save and earlier versions. Written for this repository; the window
+// host's own section commands, Save, earlier versions and working offline. Written for this repository; the window
 // is the view object the add-ins get as sender (both ISectionSetView and ISectionView).
 using System;
 using System.Collections.Generic;
@@ -182,6 +182,7 @@ namespace LanveTec.ENClient
             ToolStripMenuItem file = new ToolStripMenuItem("File");
             file.DropDownItems.Add("Save", null, delegate { notebook.Save(); });
             file.DropDownItems.Add("Versions...", null, delegate { ShowVersions(); });
+            file.DropDownItems.Add(new ToolStripMenuItem("Work Offline", null, delegate(object s, EventArgs e) { notebook.Client.IsConnected = !((ToolStripMenuItem)s).Checked; }) { CheckOnClick = true });
             file.DropDownItems.Add("Exit", null, delegate { Close(); });
             menu.Items.Add(file);
 
@@ -258,7 +259,7 @@ namespace LanveTec.ENClient
                 command.GetStyle(this, style);
                 if (style.ToolType == ToolType.Standard || style.ToolType == ToolType.Command)
                 {
-                    toolbar.Items.Add(new ToolStripButton(host.Name, null, delegate { command.Clicked(this, new ToolClickedEventArgs()); }) { Enabled = enabled.Response && selected != null });
+                    toolbar.Items.Add(new ToolStripButton(host.Name, null, delegate { RunCommand(() => command.Clicked(this, new ToolClickedEventArgs())); }) { Enabled = enabled.Response && selected != null });
                 }
                 else
                 {
@@ -278,9 +279,21 @@ namespace LanveTec.ENClient
             foreach (ToolMenuItem item in e.MenuContainer)
             {
                 object tag = item.Tag;
-                button.DropDownItems.Add(new ToolStripMenuItem(item.Text, null, delegate { command.MenuClicked(this, new ToolMenuItemClickedEventArgs(tag)); })
+                button.DropDownItems.Add(new ToolStripMenuItem(item.Text, null, delegate { RunCommand(() => command.MenuClicked(this, new ToolMenuItemClickedEventArgs(tag))); })
                     { Enabled = item.Enabled, Checked = item.Checked });
             }
+        }
+
+        /// <summary>
+        /// Runs a command add-in's click, then shows the selected section anew, as the command may
+        /// have changed its cells (unless the command selected another section, which is shown).
+        /// </summary>
+        void RunCommand(Action click)
+        {
+            ISection before = selected;
+            click();
+            if (selected == before)
+                SelectedSection = selected;
         }
 
         /// <summary>The toolbar item of a command add-in, as a person sees it.</summary>
@@ -335,7 +348,15 @@ namespace LanveTec.ENClient
             Form form = new Form { Text = cell.Field.Name + " at version " + versionKey, Size = new Size(900, 500) };
             Control control = SectionPanel.CreateControl(old, this, this);
             control.Dock = DockStyle.Fill;
+            control.Enabled = false;
             form.Controls.Add(control);
+            // Detached when the window closes, as SectionPanel.Show detaches the controls it drops.
+            form.FormClosed += delegate
+            {
+                if (control is ENFieldControl fc)
+                    fc.SectionCell = null;
+                control.Dispose();
+            };
             return form;
         }
 

@@ -309,7 +309,7 @@ namespace LanveTec.ENFramework.Server
                 {
                     if (cell.Field.Tag is ENField)
                         cell.Data = LoadCell(cell, null);
-                    else if (cell.Field.Tag is PropertyGridField)
+                    else
                         using (IDataReader reader = DataConnection.ExecuteReader("SELECT data FROM ELN_section_cells WHERE section_key = @s AND field_key = @f",
                             ":s", section.Key.Value, ":f", cell.Field.Key.Value))
                         {
