@@ -323,7 +323,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 						}
 					}
 					string structure = Structure(property, value);
-					if (!string.IsNullOrEmpty(structure)) {
+					if (structure != null) {
 						StructureUpdateUtils.UpdateReactionDrawing(tableRow, structure);
 					}
 				}

@@ -116,8 +116,9 @@ namespace ScreeningTests
                 Assert.Null(SavedXml(document).SelectSingleNode("property[@name='Conversion']"));
 
                 // With no cell selected, the focused first row is removed.
-                Dialogs.All<DataGridView>(view.GridControl).Single().ClearSelection();
                 view.FocusedRowHandle = 0;
+                Application.DoEvents();
+                Dialogs.All<DataGridView>(view.GridControl).Single().ClearSelection();
                 Dialogs.Answer(form => Dialogs.Click(form, "Yes"));
                 ClickMenu(menu, "Remove Row");
                 Assert.Equal(1, SavedXml(document).SelectNodes("row").Count);
