@@ -3,8 +3,10 @@
 # MariaDB with the stand-in host's schema loaded. Run as root; safe to run again.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
+# -noreset: each test class is the X server's only client, and without it the server resets as
+# that client leaves, just when the next class's process opens its first window.
 if ! pgrep -x Xvfb >/dev/null; then
-  Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  Xvfb :99 -noreset -screen 0 1280x1024x24 >/dev/null 2>&1 &
 fi
 if ! mysqladmin ping >/dev/null 2>&1; then
   service mariadb start >/dev/null 2>&1 || (mysqld_safe >/dev/null 2>&1 &)
