@@ -3,8 +3,8 @@
 # MariaDB with the stand-in host's schema loaded. Run as root; safe to run again.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
-# -noreset: each test class is the X server's only client, and without it the server resets as
-# that client leaves, just when the next class's process opens its first window.
+# -noreset: each test class is the X server's only client; without it the server resets each time
+# a class's process leaves, which can meet the next class's process opening its first window.
 if ! pgrep -x Xvfb >/dev/null; then
   Xvfb :99 -noreset -screen 0 1280x1024x24 >/dev/null 2>&1 &
 fi

@@ -1,8 +1,9 @@
 // Stand-in for the host notebook program's window (namespace LanveTec.ENClient): the sections in a
 // tree (hosted sections under their container), the selected section's fields with their controls,
 // a toolbar built from the command add-ins, a Configure menu for the configurable add-ins, the
-// host's own section commands, Save, earlier versions and working offline. Written for this repository; the window
-// is the view object the add-ins get as sender (both ISectionSetView and ISectionView).
+// host's own section commands, Save, earlier versions and working offline. Written for this
+// repository; the window is the view object the add-ins get as sender (both ISectionSetView and
+// ISectionView).
 using System;
 using System.Collections.Generic;
 using System.Data;
