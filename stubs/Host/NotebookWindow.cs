@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Xml;
 using LanveTec.ENFramework;
@@ -30,8 +31,15 @@ namespace LanveTec.ENClient
         ISection selected;
         bool rebuilding;
 
+        [DllImport("libc")]
+        static extern IntPtr signal(int signal, IntPtr handler);
+
         public NotebookWindow(Notebook notebook)
         {
+            // On Windows CloseMainWindow only asks a program's main window to close, and a program just
+            // started has none yet; under Mono it sends SIGTERM. An ignored SIGTERM (SIG_IGN) is inherited
+            // by the programs the add-ins start, so it stays ignored for the life of this process.
+            signal(15, (IntPtr)1);
             this.notebook = notebook;
             Text = "Notebook";
             Size = new Size(1200, 800);
