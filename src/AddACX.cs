@@ -113,8 +113,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     ((Control)ctl).Visible = false;
                     ((Control)ctl).Dock = DockStyle.Fill;
                     ctl.Initialize((IRxnToolBarAddin)addinHost.Tag, this);
-                    selection = addinHost;
-                    addinComboBox.SelectedItem = addinHost;
+                    if (addinComboBox.SelectedItem == addinHost)
+                        selection = addinHost;
                 }
                 if (addinHost.Tag is ScreeningConfigAddin)
                 {
@@ -192,9 +192,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         private void addinComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             IAddinHost addinHost = (IAddinHost)addinComboBox.SelectedItem;
-            // Clearing the selection throws here instead of leaving a stale control on screen.
+            // Clearing the selection, such as text that names no add-in, keeps the shown control.
             if (addinHost == null)
-                throw new InvalidOperationException("Addinhost is not available");
+                return;
             selectedAddin = addinHost.Name;
             ShowAddin(addinHost);
         }

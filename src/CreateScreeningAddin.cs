@@ -189,7 +189,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 				}
 				catch (System.Web.Services.Protocols.SoapException soapException)
 				{
-					throw new FrameworkException(string.Format("command to get screening names was unable to process request.\n{0}", soapException.Detail.InnerText), soapException);
+					throw new FrameworkException(string.Format("command to get screening names was unable to process request.\n{0}", soapException.Detail != null ? soapException.Detail.InnerText : soapException.Message), soapException);
 				}
 
 			}
@@ -202,8 +202,12 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
 		protected override void UpdateMembers(XmlElement contents)
 		{
+			// The settings object is built again from the new element when next asked for.
 			if (contents.OuterXml != base.ConfigXmlElement.OuterXml)
+			{
 				base.ConfigXmlElement = (XmlElement)contents.Clone();
+				configObj = null;
+			}
 		}
 
 		#endregion

@@ -1,7 +1,7 @@
 /*
  * Holds the options for creating screening experiments and moves them between XML and properties.
  * The constructor reads the given element through UpdateData, and ConfigXml writes the current
- * values back by appending child elements to a deep copy of that same element through AppendData.
+ * values back by appending child elements to a childless copy of that same element through AppendData.
  * Three section-type settings are kept in TargetSectionType objects, while the XSL transform, two
  * flags, naming options and web-service details are plain values. Reading and writing use the same
  * element names, so the two methods must be changed together.
@@ -37,8 +37,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         #region Class Members
         private ENAddin addin;
         /// <summary>
-        /// The element the configuration was read from; ConfigXml clones it as the base for its
-        /// output.
+        /// The element the configuration was read from; ConfigXml copies it, without its children,
+        /// as the base for its output.
         /// </summary>
         private XmlElement configXml;
         private TargetSectionType sourceSectionType;
@@ -156,12 +156,13 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         #region Public Methods
         /// <summary>
-        /// Clone is deep, so appending to the copy leaves the stored element untouched; depth is
+        /// The copy keeps the stored element's name and attributes but none of its children, so
+        /// the current values are written once and the stored element stays untouched; depth is
         /// passed through to the section-type writers.
         /// </summary>
         public XmlElement ConfigXml(string depth)
         {
-            XmlElement ret = configXml.Clone() as XmlElement;
+            XmlElement ret = configXml.CloneNode(false) as XmlElement;
             AppendData(ret, depth);
             return ret;
         }

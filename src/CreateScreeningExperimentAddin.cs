@@ -51,9 +51,12 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 		protected override void UpdateMembers(XmlElement contents)
 		{
 			// Replaced only when the xml text differs, and with a clone, so the caller's element
-			// is not shared.
+			// is not shared; the settings object is then built again from it when next asked for.
 			if (contents.OuterXml != this.ConfigXmlElement.OuterXml)
+			{
 				this.ConfigXmlElement = (XmlElement)contents.Clone();
+				this.configObj = null;
+			}
 		}
 
 		#region Pop up form to configure the specified Addin
@@ -197,8 +200,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 }
             }
 
-            // Reads the first selected row, so at least one row must be selected and the screen
-            // control must have been found.
+            // Without a screen control or a row there is nothing to create.
+            if (selectedRows == null || selectedRows.Count == 0)
+                return;
             ScreenDocument screenDocument = selectedRows[0].ScreenDocument;
             {
                 //create section to store enumerated reactions - check if it already exists

@@ -42,12 +42,12 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 		}
 
 		/// <summary>
-		/// Works on a clone so the stored config element is not changed; the three section type
-		/// settings are appended to the copy.
+		/// Works on a copy without children so the stored config element is not changed; the three
+		/// section type settings are appended to the copy once.
 		/// </summary>
 		public XmlElement ConfigXml(string depth)
 		{
-			XmlElement rootNode = this.configXml.Clone() as XmlElement;
+			XmlElement rootNode = this.configXml.CloneNode(false) as XmlElement;
 			this.AppendData(rootNode, depth);
 			return rootNode;
 		}

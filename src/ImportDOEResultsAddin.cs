@@ -37,11 +37,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 		}
 
 		/// <summary>
-		/// Works on a clone with the current data appended, so the stored configuration element is
-		/// never changed.
+		/// Works on a copy without children with the current data appended, so the stored
+		/// configuration element is never changed and each setting is written once.
 		/// </summary>
 		public XmlElement ConfigXml(string depth) {
-			XmlElement cfg = (this.configXml.Clone()) as XmlElement;
+			XmlElement cfg = (this.configXml.CloneNode(false)) as XmlElement;
 			AppendData(cfg, depth);
 
 			return cfg;
@@ -120,9 +120,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 
 		protected override void UpdateMembers(XmlElement contents) {
 			// The clone is replaced only when the markup differs, so an unchanged configuration
-			// keeps the same element.
+			// keeps the same element; the settings object is then built again from it.
 			if (contents.OuterXml != this.ConfigXmlElement.OuterXml) {
 				this.ConfigXmlElement = (System.Xml.XmlElement)contents.Clone();
+				this.configObj = null;
 			}
 		}
 

@@ -53,9 +53,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 }
             }
 
-            // The saved section type comes first, then the first listed type; with none at all the
-            // user is told and the result is set to Cancel.
-            if (ConfigObj.TargetSectionType.SectionType != null)
+            // The saved section type comes first when it is listed, then the first listed type;
+            // with none at all the user is told and the result is set to Cancel.
+            if (ConfigObj.TargetSectionType.SectionType != null && sectionTypeComboBox.Items.Contains(ConfigObj.TargetSectionType.SectionType))
             {
                 sectionTypeComboBox.SelectedItem = ConfigObj.TargetSectionType.SectionType;
             }

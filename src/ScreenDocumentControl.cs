@@ -190,8 +190,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     rows.Add(mTag.Rows[this.gridView1.GetDataSourceRowIndex(i)]);
                 
                 // With nothing selected, the focused row is used, or handle 0 when no row has
-                // focus (focused handle below zero).
-                if (rows.Count == 0)
+                // focus (focused handle below zero); a document without rows gives none.
+                if (rows.Count == 0 && mTag.Rows.Count > 0)
                 {
                     int i = this.gridView1.FocusedRowHandle > -1 ? this.gridView1.FocusedRowHandle : 0;
                     rows.Add(mTag.Rows[this.gridView1.GetDataSourceRowIndex(i)]);

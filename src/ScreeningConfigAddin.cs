@@ -62,9 +62,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 		/// <returns>the xmlElement with the properly configured object (dependent on depth)</returns>
 
 		public XmlElement ConfigXml(string depth) {
-			// The stored element is cloned first, so asking for XML never adds nodes to configXml
-			// itself.
-			XmlElement newConfigXml = configXml.Clone() as XmlElement;
+			// The stored element is copied first, without its children, so asking for XML never adds
+			// nodes to configXml itself and each setting is written once.
+			XmlElement newConfigXml = configXml.CloneNode(false) as XmlElement;
 			AppendData(newConfigXml, depth);
 			return newConfigXml;
 		}
@@ -354,9 +354,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
 		protected override void UpdateMembers(XmlElement contents) {
 			// The element is replaced, as a clone, only when its text differs, so repeated loads
-			// of the same XML leave it alone.
+			// of the same XML leave it alone; the settings object is then built again from it.
 			if (contents.OuterXml != this.ConfigXmlElement.OuterXml) {
 				this.ConfigXmlElement = (XmlElement)contents.Clone();
+				this.configObj = null;
 			}
 		}
 	#endregion

@@ -429,7 +429,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
           }
         }
       }
-      return structureAboveorBelowtheArrow;
+      // The above/below layout measures against the arrow, so with no such arrow the structure
+      // is laid out like any other.
+      return structureAboveorBelowtheArrow && targetArrow != null;
     }
 
     /// <summary>

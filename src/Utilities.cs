@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using LanveTec.ENFramework;
 using LanveTec.ENStandard.Grid;
@@ -11,6 +12,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         #region constants
 
         internal const string screeningCompletionAttribute = "screeningCompleted";
+        // Plain notation with up to 15 decimals, the most Math.Round takes.
+        const string decimalFormat = "0.###############";
         
 		#endregion
 
@@ -65,9 +68,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     if (nameNode != null)
 					{
 						name = nameNode.Value;
-						// The name goes straight into the XPath, so a field name containing a
-						// quote would break the query.
-						srcNode = sourceData.SelectSingleNode("//section/object[field/@name='" + name + "']");
+						// A name holding an apostrophe is quoted with double quotes instead.
+						srcNode = sourceData.SelectSingleNode("//section/object[field/@name=" + (name.Contains("'") ? "\"" + name + "\"" : "'" + name + "'") + "]");
 
 						if (srcNode != null)
 						{
@@ -221,9 +223,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 				//if match found do the following //responsible for assigning properties to tableCell attributes
 				if (totalMatchedProp != -1)
 				{
-					// Iterates target rows; after the growth step this equals the source row
-					// count, and if the source has fewer rows the source lookup returns null.
-					for (int k = 1; k <= targetFieldData.SelectNodes("tableRow").Count; k++)
+					// Iterates the rows both tables have; after the growth step this is the
+					// source row count, and target rows past the source's keep their values.
+					for (int k = 1; k <= targetFieldData.SelectNodes("tableRow").Count && k <= sourceFieldData.SelectNodes("tableRow").Count; k++)
 					{
 						XmlNode srcRowModified = targetFieldData.SelectNodes("tableRow")[k - 1];
 						XmlNode trgRowModified = sourceFieldData.SelectNodes("tableRow")[k - 1];
@@ -315,26 +317,26 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
 		/// <summary>
 		/// Counts digits after the decimal point in each value's string form. Example: min 1, max
-		/// 2.5, step 0.25 gives 2. Split uses '.', so a culture whose separator is a comma yields
-		/// 0.
+		/// 2.5, step 0.25 gives 2. The values are written with a '.' separator and no exponent,
+		/// whatever the culture.
 		/// </summary>
 		internal static int GetMaxDecimalLength(double minVal, double maxVal, double stepVal)
 		{
-			string[] stepStr = stepVal.ToString().Split('.');
+			string[] stepStr = stepVal.ToString(decimalFormat, CultureInfo.InvariantCulture).Split('.');
 			int stepStrLength = 0;
 			if (stepStr.Length == 2)
 			{
 				stepStrLength = stepStr[1].Substring(0, stepStr[1].Length).Length;
 			}
 
-			string[] minStr = minVal.ToString().Split('.');
+			string[] minStr = minVal.ToString(decimalFormat, CultureInfo.InvariantCulture).Split('.');
 			int minStrLength = 0;
 			if (minStr.Length == 2)
 			{
 				minStrLength = minStr[1].Substring(0, minStr[1].Length).Length;
 			}
 
-			string[] maxStr = maxVal.ToString().Split('.');
+			string[] maxStr = maxVal.ToString(decimalFormat, CultureInfo.InvariantCulture).Split('.');
 			int maxStrLength = 0;
 			if (maxStr.Length == 2)
 			{

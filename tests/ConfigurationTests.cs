@@ -34,6 +34,8 @@ namespace ScreeningTests
                     Dialogs.Click(form, "OK");
                 });
                 t.Window.MenuItem(menu).PerformClick();
+                // The kept configuration holds each setting once, the new one.
+                Assert.Equal("Comment", ((System.Xml.XmlElement)t.StoredConfiguration("Reagent Screening", "Reagents").SelectNodes("nameProperty").Cast<System.Xml.XmlNode>().Single()).GetAttribute("name"));
             }
 
             using (TestNotebook t = new TestNotebook(emptyDatabase: false))
@@ -84,6 +86,8 @@ namespace ScreeningTests
                     Dialogs.Click(form, "OK");
                 });
                 t.Window.MenuItem(menu).PerformClick();
+                // The kept configuration holds each setting once, the new one.
+                Assert.Equal("RUN-", t.StoredConfiguration("Create Screening", "Reaction").SelectNodes("rootName").Cast<System.Xml.XmlNode>().Single().InnerText);
             }
             using (TestNotebook t = new TestNotebook(emptyDatabase: false))
             {

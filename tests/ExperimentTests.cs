@@ -299,6 +299,9 @@ namespace ScreeningTests
             using (TestNotebook t = new TestNotebook())
             {
                 ISection reaction = AddReaction(t);
+                // Before the screening has rows the command makes nothing.
+                t.Window.ToolbarItem("Create Screening Experiment").PerformClick();
+                Assert.Equal(1, t.Notebook.Collection.Sections.Count);
                 RunWizard(t, wizard =>
                 {
                     ToLastPage(wizard, 3, null, "Conditions", "Temperature", "Catalyst", "Volume");
@@ -324,6 +327,27 @@ namespace ScreeningTests
                 Assert.Equal(3, experiments.Select(e => e.Name).Distinct().Count());
                 Assert.Equal(6, document.Rows.Count(r => string.IsNullOrEmpty(r.TargetSectionName)));
                 AssertExperimentsHoldTheRows(experiments, document);
+            }
+        }
+
+        [Fact]
+        public void ExperimentsOfAReactionWithFewerReagentsThanTheirTemplateTakeItsReagents()
+        {
+            using (TestNotebook t = new TestNotebook())
+            {
+                ISection reaction = t.AddSection("Reaction");
+                // The Base reagent is deleted: one row against the template's two.
+                ((TableSectionCell)reaction.SectionCells["Reagents"].Tag).RemoveRows(1, 1, true);
+                t.FieldControl<GridFieldControl>("Reagents").SetValue(0, 0, "Palladium");
+                RunWizard(t, wizard =>
+                {
+                    TickAll(ToLastPage(wizard, 2, null, "Conditions", "Temperature"));
+                    Assert.Empty(Finish(wizard));
+                    Assert.True(wizard.ClickCancel());
+                });
+                ISectionSet experiments = Experiments(t, Document(reaction));
+                Assert.Equal(2, experiments.Count());
+                Assert.All(experiments, e => Assert.Equal("Palladium", Value(e, "Reagents", "Reagent")));
             }
         }
 
@@ -416,6 +440,7 @@ namespace ScreeningTests
                     Dialogs.Find<Button>(form, "okButton").PerformClick();
                 });
                 t.Window.MenuItem(menu).PerformClick();
+                Assert.Equal("Summary", ((XmlElement)t.StoredConfiguration("Create Screening Experiment", "Reaction").SelectNodes("targetSectionType").Cast<XmlNode>().Single()).GetAttribute("name"));
             }
 
             using (TestNotebook t = new TestNotebook(emptyDatabase: false))

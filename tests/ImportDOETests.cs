@@ -83,6 +83,7 @@ namespace ScreeningTests
                 });
                 t.Window.MenuItem(menu).PerformClick();
                 Assert.Equal(new[] { "Reaction" }, listed.Select(o => o.ToString()));
+                Assert.Single(t.StoredConfiguration("Import DOE Results", "Reaction").SelectNodes("xslt"));
             }
             using (TestNotebook t = new TestNotebook(emptyDatabase: false))
             {

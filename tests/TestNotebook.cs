@@ -62,6 +62,12 @@ namespace ScreeningTests
             return Window.GetFieldControl(Window.SelectedSection.SectionConfiguration.Fields[fieldName]) as T;
         }
 
+        /// <summary>The configuration element an add-in keeps, found by its name and what it is attached to.</summary>
+        public System.Xml.XmlElement StoredConfiguration(string addin, string container)
+        {
+            return ((LanveTec.ENStandard.XmlConfigAddin)Notebook.Client.AddinHosts.Single(h => h.Name == addin && h.Container.Name == container).Tag).ConfigXmlElement;
+        }
+
         public void Dispose()
         {
             Window.Close();
