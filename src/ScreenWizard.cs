@@ -723,6 +723,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                     // row cannot be screened.
                                     if (nameTPVal != string.Empty)
                                     {
+                                        maxValue = 0;
+                                        minValue = 0;
                                         item.SubItems.Add(tableProp.Nickname);//0
                                         item.SubItems.Add(nameTPVal);//1
                                         if (tableCell.Value != null)
@@ -758,10 +760,14 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                                 {
                                                     item.SubItems.Add("");
                                                     // Numeric properties take their bounds unconverted.
-                                                    // MaxValue and MinValue are unboxed directly, so
-                                                    // both must be set on numeric cells.
-                                                    maxValue = (double)tableCell.MaxValue;
-                                                    minValue = (double)tableCell.MinValue;
+                                                    if (tableCell.MaxValue != null)
+                                                    {
+                                                        maxValue = (double)tableCell.MaxValue;
+                                                    }
+                                                    if (tableCell.MinValue != null)
+                                                    {
+                                                        minValue = (double)tableCell.MinValue;
+                                                    }
                                                 }
                                                 else
                                                 {
@@ -805,6 +811,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     {
                         if (((PropertyListCell)grid as PropertyListCell).PropertyInstances.TryGet(property.Name, out propertyInstance))
                         {
+                            maxValue = 0;
+                            minValue = 0;
                             ListViewItem item;
                             if (first)
                             {
@@ -845,8 +853,14 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                     if (propertyInstance.Configuration.PropertyType is NumericPropertyType)
                                     {
                                         item.SubItems.Add("");
-                                        maxValue = (double)propertyInstance.MaxValue;
-                                        minValue = (double)propertyInstance.MinValue;
+                                        if (propertyInstance.MaxValue != null)
+                                        {
+                                            maxValue = (double)propertyInstance.MaxValue;
+                                        }
+                                        if (propertyInstance.MinValue != null)
+                                        {
+                                            minValue = (double)propertyInstance.MinValue;
+                                        }
                                     }
                                     else
                                     {
@@ -1234,9 +1248,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         /// <summary>
         /// Finds the install folder of the first uninstall entry whose display name contains the
-        /// given text, then returns the folder plus the program file name. The folder and file name
-        /// are joined with no separator, so InstallLocation must end in one. When the folder holds
-        /// more or fewer than one .exe, the folder alone is returned.
+        /// given text, then returns the path of the program file in that folder. When the folder
+        /// holds more or fewer than one .exe, the folder alone is returned.
         /// </summary>
         private string getDesignExpertInstalledPath(string desingExpertName)
         {
@@ -1258,9 +1271,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             if (strDisplayName != null && strDisplayName.Contains(desingExpertName))
                             {
                                 strInstallPath = subkey.GetValue("InstallLocation") as string;
+                                subkey.Close();
                                 hive_key.Close();
                                 break;
                             }
+                            subkey.Close();
                         }
                         hive_key.Close();
                     }
@@ -1280,9 +1295,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             if (strDisplayName != null && strDisplayName.Contains(desingExpertName))
                             {
                                 strInstallPath = subkey.GetValue("InstallLocation") as string;
+                                subkey.Close();
                                 hive_key.Close();
                                 break;
                             }
+                            subkey.Close();
                         }
                         hive_key.Close();
                     }
@@ -1298,7 +1315,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     // broken.
                     if (dxExeInfo.Name.StartsWith("DX"))
                     {
-                        strInstallPath += dxExeInfo.Name;
+                        strInstallPath = System.IO.Path.Combine(strInstallPath, dxExeInfo.Name);
                     }
                     else
                     {
@@ -1570,37 +1587,35 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             dexXmlDoc.AppendChild(designInfoTag);
 
             designInfoTag = doc.CreateElement("factorInfo");
+            // Factors are lettered in the order they are written: the left group, the right group,
+            // then the remaining factors.
+            int factorIndex = 0;
             if (StudyType == DOEStudyTypeEnum.Mixture.ToString() || StudyType == "Combined")
             {
-                // Mixture factors are numbered from A within each group, so the two groups reuse
-                // the same letters.
                 for (int j = 0; j <= mixFactorLeft.Count - 1; j++)
                 {
-                    designInfoTag.AppendChild(CreateFactorElement(j, doc, mixFactorLeft[j], StudyType));
+                    designInfoTag.AppendChild(CreateFactorElement(factorIndex++, doc, mixFactorLeft[j], StudyType));
                 }
 
                 for (int j = 0; j <= mixFactorRight.Count - 1; j++)
                 {
-                    designInfoTag.AppendChild(CreateFactorElement(j, doc, mixFactorRight[j], StudyType));
+                    designInfoTag.AppendChild(CreateFactorElement(factorIndex++, doc, mixFactorRight[j], StudyType));
                 }
             }
-            // The remaining factors keep their position in ExperimentsData as the letter index.
-            // Letters can therefore skip positions taken by mixture components, or repeat the
-            // group letters.
             for (int i = 0; i <= this.ExperimentsData.Count - 1; i++)
             {
                 if (!(this.ExperimentsData[i].IsUsed))
                 {
                     if (StudyType == DOEStudyTypeEnum.Factorial.ToString())
                     {
-                        designInfoTag.AppendChild(CreateFactorElement(i, doc, this.ExperimentsData[i], StudyType));
+                        designInfoTag.AppendChild(CreateFactorElement(factorIndex++, doc, this.ExperimentsData[i], StudyType));
                     }
                     else
                     {
                         // In Combined and other non-factorial studies, the process factors are
                         // written as plain numeric or categoric factors and never as mixture
                         // factors.
-                        designInfoTag.AppendChild(CreateFactorElement(i, doc, this.ExperimentsData[i], "None"));
+                        designInfoTag.AppendChild(CreateFactorElement(factorIndex++, doc, this.ExperimentsData[i], "None"));
                     }
                 }
             }
@@ -1763,7 +1778,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 {
                     mappedProperty = (XmlElement)mapPropNode.AppendChild(mapPropNode.OwnerDocument.CreateElement("prop"));
                     mappedProperty.SetAttribute("name", config.Name);
-                    mappedProperty.InnerText = exp.MappableProperties[config][mapPropNode.GetAttribute("name")];
+                    string value;
+                    exp.MappableProperties[config].TryGetValue(mapPropNode.GetAttribute("name"), out value);
+                    mappedProperty.InnerText = value ?? string.Empty;
                 }
             }
         }
@@ -2694,6 +2711,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                RemoveGridEventHandlers();
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

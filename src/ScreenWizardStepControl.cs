@@ -180,16 +180,19 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             else
             {
                 // Cleared before rebuilding so that saving the same step again does not duplicate
-                // values.
+                // values. The stored values and structures are kept for the items that show them
+                // again without their mapped rows.
+                List<string> storedTextVals = new List<string>(parentWizard.ExperimentsData[experimentIndex].TextVals);
+                List<string> storedStructures = parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList ?? new List<string>();
                 parentWizard.ExperimentsData[experimentIndex].TextVals.Clear();
 
                 if (parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList == null)
                 {
                     parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList = new List<string>();
                 }
-                else if (parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList.Count > 0)
+                else if (direction != Direction.Backward)
                 {
-                    parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList.Clear();
+                    parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList = new List<string>();
                 }
 
                 string structurePropertyName = null;
@@ -238,10 +241,12 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             }
 
                         }
-                        // An item without a structure holds an empty entry, so that structures
-                        // stay at the positions of their values in TextVals.
+                        // An item without a structure holds an empty entry, or the structure stored
+                        // for its value when it has no mapped row, so that structures stay at the
+                        // positions of their values in TextVals.
+                        int stored = storedTextVals.IndexOf(this.materialsListView.Items[i].Text);
                         if (parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList.Count == i)
-                            parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList.Add(string.Empty);
+                            parentWizard.ExperimentsData[experimentIndex].ChemicalStructureList.Add(mappedRow == null && stored >= 0 && stored < storedStructures.Count ? storedStructures[stored] : string.Empty);
                     }
                     parentWizard.ExperimentsData[experimentIndex].TextVals.Add(this.materialsListView.Items[i].Text);
                 }
@@ -648,12 +653,12 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             bool minValid = string.IsNullOrEmpty(minValStr) || double.TryParse(minValStr, out minVal);
             bool maxValid = string.IsNullOrEmpty(maxValStr) || double.TryParse(maxValStr, out maxVal);
 
-            // A bound is only marked invalid against the other bound when the other box holds
-            // text. The MaxValue and MinValue starting values keep an empty or unparsed partner
-            // from failing the comparison. Both boxes are recoloured, but only the edited side is
+            // A bound is only marked invalid against the other bound when the other box holds a
+            // valid number. The MaxValue and MinValue starting values keep an empty partner from
+            // failing the comparison. Both boxes are recoloured, but only the edited side is
             // reported.
-            if (checkMin && !string.IsNullOrEmpty(maxValStr) && minVal > maxVal) minValid = false;
-            if (!checkMin && !string.IsNullOrEmpty(minValStr) && minVal > maxVal) maxValid = false;
+            if (checkMin && maxValid && !string.IsNullOrEmpty(maxValStr) && minVal > maxVal) minValid = false;
+            if (!checkMin && minValid && !string.IsNullOrEmpty(minValStr) && minVal > maxVal) maxValid = false;
 
             this.minValueTextBox.BackColor = minValid ? SystemColors.Window : Color.Coral;
             this.maxValueTextBox.BackColor = maxValid ? SystemColors.Window : Color.Coral;
@@ -811,7 +816,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             {
                                 // The structure string is stored under the structure property name
                                 // so that SaveData can read it back into ChemicalStructureList.
-                                mappedRow.Add(structurePropertyName, records[recordPos].StructureStr);
+                                mappedRow[structurePropertyName] = records[recordPos].StructureStr;
                             }
                             this.materialsListView.Items.Add(varCellVal);
                             // The mapped row rides on the item's Tag, and SaveData reads it from
@@ -973,10 +978,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             if (studyTypeComboBox.Items[studyTypeComboBox.SelectedIndex].ToString() == DOEStudyTypeEnum.Mixture.ToString())
             {
                 //get mix total from selected prop, if selected prop is the mix totals property
+                mixTotal = 0;
                 foreach (ExperimentData data in parentWizard.ExperimentsData)
                 {
-                    // mixTotal is a field and is never reset, so it keeps the largest maximum seen
-                    // across selections.
                     if (data.IsMixComponent && data.MaxVal > mixTotal)
                     {
                         mixTotal = data.MaxVal;

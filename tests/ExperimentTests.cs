@@ -108,7 +108,7 @@ namespace ScreeningTests
         }
 
         /// <summary>Runs the action, closing every message box it shows (messages and error reports); returns their texts.</summary>
-        static List<string> ClosingMessages(Action action)
+        internal static List<string> ClosingMessages(Action action)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 50 })
