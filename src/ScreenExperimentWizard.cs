@@ -362,6 +362,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                 // A row whose name column is empty produces no items.
                                 if (!string.IsNullOrEmpty(itemVal))
                                 {
+                                    maxVal = 0.0;
+                                    minVal = 0.0;
                                     item1.SubItems.Add(tp.Nickname);
                                     item1.SubItems.Add(itemVal);
 
@@ -430,6 +432,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     {
                         if (propList.PropertyInstances.TryGet(pc.Name, out pi))
                         {
+                            maxVal = 0.0;
+                            minVal = 0.0;
                             ListViewItem theItem;
                             if (firstRow)
                             {
@@ -559,8 +563,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                         exp.TextVals.Add(exp.RealName);
                     }
 
-                    double.TryParse(item.SubItems[6].Text, out tMaxVal);
-                    double.TryParse(item.SubItems[7].Text, out tMinVal);
+                    double.TryParse(item.SubItems[6].Text, out tMinVal);
+                    double.TryParse(item.SubItems[7].Text, out tMaxVal);
                     exp.InitialValue = item.SubItems[4].Text;
                     if (!string.IsNullOrEmpty(item.SubItems[3].Text))
                     {
@@ -799,11 +803,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         {
             int currentValue = 0;
 
-            if (int.TryParse(this.numberOfExperimentsValueLabel.Text, out currentValue))
+            if (num != 0 && int.TryParse(this.numberOfExperimentsValueLabel.Text, out currentValue))
             {
                 // This undoes AddToTotal when stepping back over a variable. For example, 12 / 4
                 // gives 3 again. Integer division is exact only while the label still holds the
-                // product the counts built. A count of 0 would throw DivideByZeroException.
+                // product the counts built. A count of 0 leaves the label as it is.
                 currentValue = currentValue / num;
                 this.numberOfExperimentsValueLabel.Text = currentValue.ToString();
             }
@@ -937,6 +941,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             }
             this.hasStepChange = true;
             this.CalculateNumExperiments();
+            this.isIntChange = false;
         }
 
         private void CalculateStep()
@@ -1074,6 +1079,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             }
             this.hasStepChange = false;
             this.CalculateStep();
+            this.isIntChange = false;
         }
 
         private void ProcessPropertiesValues()
@@ -1549,17 +1555,18 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
             // Data fields
             XmlElement factorNode = xmlDoc.CreateElement("factorInfo");
-            // Mixture batches are numbered from 0 separately, so their factor ids both start at A.
-            // Remaining factors use their position in expData.
+            // Factor ids follow the order the factors are written: both mixture batches, then the
+            // remaining factors.
+            int factorIndex = 0;
             if (studyType == DOEStudyTypeEnum.Mixture.ToString() || studyType == "Combined")
             {
                 for (int tableIndex = 0; tableIndex <= mixDesignExps.Count - 1; tableIndex++)
                 {
-                    factorNode.AppendChild(CreateFactorElement(tableIndex, xmlDoc, mixDesignExps[tableIndex], studyType));
+                    factorNode.AppendChild(CreateFactorElement(factorIndex++, xmlDoc, mixDesignExps[tableIndex], studyType));
                 }
                 for (int tableIndex = 0; tableIndex <= mixDesignExps2.Count - 1; tableIndex++)
                 {
-                    factorNode.AppendChild(CreateFactorElement(tableIndex, xmlDoc, mixDesignExps2[tableIndex], studyType));
+                    factorNode.AppendChild(CreateFactorElement(factorIndex++, xmlDoc, mixDesignExps2[tableIndex], studyType));
                 }
             }
             for (int y = 0; y <= expData.Count - 1; y++)
@@ -1570,11 +1577,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 {
                     if (studyType == DOEStudyTypeEnum.Factorial.ToString())
                     {
-                        factorNode.AppendChild(CreateFactorElement(y, xmlDoc, expData[y], studyType));
+                        factorNode.AppendChild(CreateFactorElement(factorIndex++, xmlDoc, expData[y], studyType));
                     }
                     else
                     {
-                        factorNode.AppendChild(CreateFactorElement(y, xmlDoc, expData[y], "None"));
+                        factorNode.AppendChild(CreateFactorElement(factorIndex++, xmlDoc, expData[y], "None"));
                     }
                 }
             }
@@ -1627,9 +1634,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     propNode = (XmlElement)mapPropNode.AppendChild(mapPropNode.OwnerDocument.CreateElement("prop"));
                     propNode.SetAttribute("name", pc.Name);
                     // The mappedProperty node's name attribute is the material text. Each value is
-                    // looked up by it, and a material missing from a property's dictionary throws
-                    // KeyNotFoundException.
-                    propNode.InnerText = exp.MappableProperties[pc][mapPropNode.GetAttribute("name")];
+                    // looked up by it, and a material missing from a property's dictionary gets an
+                    // empty value.
+                    string value;
+                    exp.MappableProperties[pc].TryGetValue(mapPropNode.GetAttribute("name"), out value);
+                    propNode.InnerText = value ?? string.Empty;
                 }
             }
         }
@@ -2081,7 +2090,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             rows.Add(sDoc.Rows[gridView1.GetDataSourceRowIndex(i)]);
                         }
                     }
-                    else if (gridView1.FocusedRowHandle > 0)
+                    else if (gridView1.FocusedRowHandle >= 0)
                     {
                         rows.Add(sDoc.Rows[gridView1.GetDataSourceRowIndex(gridView1.FocusedRowHandle)]);
                     }
@@ -2194,9 +2203,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             GridView view = sender as GridView;
             if (view != null)
             {
-                // Rows whose Experiment cell already has a value cannot be edited. Row handle 0
-                // fails the > 0 test and is not checked.
-                if (view.FocusedRowHandle > 0)
+                // Rows whose Experiment cell already has a value cannot be edited.
+                if (view.FocusedRowHandle >= 0)
                 {
                     // Get the editor value
                     string val = view.GetRowCellValue(view.FocusedRowHandle, view.Columns["Experiment"]) as string;
