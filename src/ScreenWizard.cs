@@ -982,13 +982,16 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     expObj.PropType = item.SubItems[3].Text;
                     expObj.OriginalRowIndex = int.Parse(item.SubItems[8].Text);
                     // Text variables get one empty mapping per mappable property and a fresh list
-                    // of levels. Levels already present on an existing entry are kept.
+                    // of levels. Mappings and levels already present on an existing entry are kept.
                     if (!expObj.IsNumeric)
                     {
-                        expObj.MappableProperties.Clear();
-                        foreach (PropertyConfiguration mappableProps in ((List<PropertyConfiguration>)item.SubItems[0].Tag))
+                        if (exp == null || expObj.MappableProperties.Count == 0)
                         {
-                            expObj.MappableProperties.Add(mappableProps, new Dictionary<string, string>());
+                            expObj.MappableProperties.Clear();
+                            foreach (PropertyConfiguration mappableProps in ((List<PropertyConfiguration>)item.SubItems[0].Tag))
+                            {
+                                expObj.MappableProperties.Add(mappableProps, new Dictionary<string, string>());
+                            }
                         }
                         // New entries, or entries without levels, start from the collected text
                         // values when the item is a non-table value, and otherwise from the
