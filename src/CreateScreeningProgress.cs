@@ -78,7 +78,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 				if (attachmentProp.Name != exp.Property.Configuration.Name) {
 					mappedProp = (XmlElement)mapPropNode.AppendChild(mapPropNode.OwnerDocument.CreateElement("prop"));
 					mappedProp.SetAttribute("name", attachmentProp.Name);
-					mappedProp.InnerText = exp.MappableProperties[attachmentProp][mapPropNode.GetAttribute("name")];
+					// A material missing from a property's values gets an empty value.
+					string value;
+					exp.MappableProperties[attachmentProp].TryGetValue(mapPropNode.GetAttribute("name"), out value);
+					mappedProp.InnerText = value ?? string.Empty;
 				}
 			}
 		}
