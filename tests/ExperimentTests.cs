@@ -423,6 +423,38 @@ namespace ScreeningTests
         }
 
         [Fact]
+        public void AStructureListedAboveTheArrowButDrawnAwayFromItIsReplacedAsAnyOther()
+        {
+            string sdf = Path.Combine(Path.GetTempPath(), "methanol.sdf");
+            File.WriteAllText(sdf, WizardTests.Molfile + "> <Reagent>\nMethanol\n\n$$$$\n");
+            using (TestNotebook t = new TestNotebook())
+            {
+                ChemicalStructure drawing = (ChemicalStructure)t.Notebook.Client.SectionTypes["Experiment"].DefaultData.SectionCells["Reaction Drawing"].Tag;
+                drawing.SetValue(drawing.Cdxml.Replace("ReactionStepReactants=\"10 20\"", "ReactionStepReactants=\"20\" ReactionStepObjectsAboveArrow=\"10\""), true, true);
+                ISection reaction = AddReaction(t);
+                RunWizard(t, wizard =>
+                {
+                    GridView view = ToLastPage(wizard, 1, step =>
+                    {
+                        Dialogs.Answer(open =>
+                        {
+                            Dialogs.All<ComboBox>(open).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sdf;
+                            Dialogs.Click(open, "Open");
+                        });
+                        Dialogs.Find<Button>(step, "LoadSDMaterialButton").PerformClick();
+                    }, "Catalyst", "Reagent");
+                    TickAll(view);
+                    Assert.Empty(Finish(wizard));
+                    Assert.True(wizard.ClickCancel());
+                });
+                ISection experiment;
+                Assert.True(Experiments(t, Document(reaction)).TryGet(Document(reaction).Rows.Single(r => r[1].Value == "Methanol").TargetSectionName, out experiment));
+                TableRow catalyst = ((TableSectionCell)experiment.SectionCells["Reagents"].Tag).TableRows[0];
+                Assert.Equal(" 8", Fragments(((ChemicalStructure)experiment.SectionCells["Reaction Drawing"].Tag).Cdxml)[catalyst.GetAttribute("ID")]);
+            }
+        }
+
+        [Fact]
         public void CreateScreeningExperimentPropertiesAreStoredAndShownAgain()
         {
             const string menu = "Configure/Create Screening Experiment (Reaction)...";
