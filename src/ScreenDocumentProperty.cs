@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 namespace LanveTec.CynoVel.ConditionScreeningAddins
@@ -100,17 +101,16 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // Each numeric attribute is parsed with TryParse so a missing or malformed value
             // leaves the field at its default (0, or false) instead of throwing.
             Double tempResult;
-            // Parsing and the ToString calls in AppendData both use the current culture, so a file
-            // saved under one decimal separator may fail to parse under another and silently fall
-            // back to 0.
-            if (Double.TryParse(contents.GetAttribute("minVal"),out  tempResult)){
+            // AppendData writes the invariant culture, so a file reads the same under any decimal
+            // separator; the current culture is tried next for values the wizard writes with it.
+            if (Double.TryParse(contents.GetAttribute("minVal"), NumberStyles.Float, CultureInfo.InvariantCulture, out tempResult) || Double.TryParse(contents.GetAttribute("minVal"),out  tempResult)){
                 this.MinValue = tempResult;
             }
-            if (Double.TryParse(contents.GetAttribute("maxVal"), out tempResult))
+            if (Double.TryParse(contents.GetAttribute("maxVal"), NumberStyles.Float, CultureInfo.InvariantCulture, out tempResult) || Double.TryParse(contents.GetAttribute("maxVal"), out tempResult))
             {
                 this.MaxValue = tempResult;
             }
-            if (Double.TryParse(contents.GetAttribute("stepVal"), out tempResult))
+            if (Double.TryParse(contents.GetAttribute("stepVal"), NumberStyles.Float, CultureInfo.InvariantCulture, out tempResult) || Double.TryParse(contents.GetAttribute("stepVal"), out tempResult))
             {
                 this.StepValue = tempResult;
             }
@@ -162,9 +162,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             propertyElem.SetAttribute("propertyName", propertyName);
             propertyElem.SetAttribute("originalRowIndex", originalRowIndex.ToString());
             propertyElem.SetAttribute("unitType", unitType);
-            propertyElem.SetAttribute("minVal", this.MinValue.ToString());
-            propertyElem.SetAttribute("maxVal", this.MaxValue.ToString());
-            propertyElem.SetAttribute("stepVal", this.StepValue.ToString());
+            propertyElem.SetAttribute("minVal", this.MinValue.ToString(CultureInfo.InvariantCulture));
+            propertyElem.SetAttribute("maxVal", this.MaxValue.ToString(CultureInfo.InvariantCulture));
+            propertyElem.SetAttribute("stepVal", this.StepValue.ToString(CultureInfo.InvariantCulture));
             propertyElem.SetAttribute("textCanAdd", System.Xml.XmlConvert.ToString(this.TextCanAdd));
 
     

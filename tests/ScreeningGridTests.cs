@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
 using DevExpress.XtraGrid;
@@ -175,6 +177,33 @@ namespace ScreeningTests
                 // The closed version window no longer follows the field's edits.
                 Assert.True(View(t).PerformEdit(1, Column(View(t), "Yield"), "90%"));
                 Assert.Equal("90%", document.Rows[1][1].Value);
+            }
+        }
+
+        [Fact]
+        public void ScreenedRangesReadBackUnderAnotherDecimalSeparator()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            using (TestNotebook t = new TestNotebook())
+            {
+                ScreenDocument document = Document(t.AddSection("Reaction"));
+                try
+                {
+                    // Written as the wizard writes it under a comma culture, saved there, then read under a period culture.
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    XmlDocument data = new XmlDocument();
+                    data.LoadXml("<experimentsData><property name='Temperature' fieldName='Conditions' minVal='20,5' maxVal='60' stepVal='2,5'/></experimentsData>");
+                    document.Value = data;
+                    XmlDocument saved = (XmlDocument)SavedXml(document).OwnerDocument.Clone();
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+                    document.Value = saved;
+                    ScreenDocumentProperty temperature = document.ScreenedProperties.Single();
+                    Assert.Equal(new[] { 20.5, 60, 2.5 }, new[] { temperature.MinValue, temperature.MaxValue, temperature.StepValue });
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
             }
         }
 
