@@ -116,6 +116,9 @@ namespace ScreeningTests
                 Dialogs.Answer(form => Dialogs.Click(form, "OK"));
                 ClickMenu(RightClickHeader(view, "Conversion"), "Remove Column");
                 Assert.Null(SavedXml(document).SelectSingleNode("property[@name='Conversion']"));
+                // The regenerated columns keep Experiment read-only and a link.
+                Assert.True(Column(view, "Experiment").OptionsColumn.ReadOnly);
+                Assert.IsType<DevExpress.XtraEditors.Repository.RepositoryItemHyperLinkEdit>(Column(view, "Experiment").ColumnEdit);
 
                 // With no cell selected, the focused first row is removed.
                 view.FocusedRowHandle = 0;
