@@ -65,7 +65,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         /// Created and run on the splash thread by StartSplash, read by the constructor's wait
         /// loop, and closed by CloseSplash.
         /// </summary>
-        private SplashScreen splash;
+        private volatile SplashScreen splash;
 
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraGrid.GridControl gridControl1;
@@ -100,7 +100,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 Thread.Sleep(2000);
 
                 // ensure that the screen has been up for at least two seconds
-                while (splash.GetUpMilliseconds() < 2000)
+                while (splash == null || splash.GetUpMilliseconds() < 2000)
                     Thread.Sleep(50);
 
                 // close the splash screen!
