@@ -351,6 +351,17 @@ namespace ScreeningTests
             }
         }
 
+        /// <summary>Loads the step's values from an SD file through its open dialog.</summary>
+        static void LoadSdFile(Control step, string sdf)
+        {
+            Dialogs.Answer(open =>
+            {
+                Dialogs.All<ComboBox>(open).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sdf;
+                Dialogs.Click(open, "Open");
+            });
+            Dialogs.Find<Button>(step, "LoadSDMaterialButton").PerformClick();
+        }
+
         /// <summary>The fragments of a drawing by id, each as its elements in order.</summary>
         static Dictionary<string, string> Fragments(string cdxml)
         {
@@ -386,12 +397,7 @@ namespace ScreeningTests
                             add.Close();
                         });
                         Dialogs.All<Button>(step).Single(b => b.Text == "Load from Database").PerformClick();
-                        Dialogs.Answer(open =>
-                        {
-                            Dialogs.All<ComboBox>(open).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sdf;
-                            Dialogs.Click(open, "Open");
-                        });
-                        Dialogs.Find<Button>(step, "LoadSDMaterialButton").PerformClick();
+                        LoadSdFile(step, sdf);
                     }, "Catalyst", "Reagent");
                     TickAll(view);
                     Assert.Empty(Finish(wizard));
@@ -434,15 +440,7 @@ namespace ScreeningTests
                 ISection reaction = AddReaction(t);
                 RunWizard(t, wizard =>
                 {
-                    GridView view = ToLastPage(wizard, 1, step =>
-                    {
-                        Dialogs.Answer(open =>
-                        {
-                            Dialogs.All<ComboBox>(open).First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = sdf;
-                            Dialogs.Click(open, "Open");
-                        });
-                        Dialogs.Find<Button>(step, "LoadSDMaterialButton").PerformClick();
-                    }, "Catalyst", "Reagent");
+                    GridView view = ToLastPage(wizard, 1, step => LoadSdFile(step, sdf), "Catalyst", "Reagent");
                     TickAll(view);
                     Assert.Empty(Finish(wizard));
                     Assert.True(wizard.ClickCancel());
