@@ -95,10 +95,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             {
                 if (!prop.IsVolatile)
                 {
-                    // Throws if the row element has fewer saved cells than the document has
-                    // non-volatile columns.
+                    // A row element with fewer saved cells than the document has non-volatile
+                    // columns, such as an imported run, gets empty cells past its last one.
                     cellElem = (XmlElement)rowElement.SelectNodes("cell")[index];
-                    this.cells.Add(new ScreenDocumentCell(this, cellElem));
+                    this.cells.Add(cellElem == null ? new ScreenDocumentCell(this) : new ScreenDocumentCell(this, cellElem));
                     index++;
                 }
                 else

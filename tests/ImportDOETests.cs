@@ -46,9 +46,12 @@ namespace ScreeningTests
                 ScreenDocument document = (ScreenDocument)t.AddSection("Reaction").SectionCells["Screening"].Tag;
                 document.AddColumn("Temperature");
                 document.AddColumn("Solvent");
+                // A results column that the runs do not fill.
+                document.AddColumn("Yield");
 
                 Import(t, Path.Combine(folder, "dex7.xml"));
                 Assert.Equal(new[] { "20", "40" }, document.Rows.Select(r => r["Temperature"].Value));
+                Assert.Equal(new[] { "", "" }, document.Rows.Select(r => r["Yield"].Value));
                 Assert.Equal(new[] { "Water", "Ethanol" }, document.Rows.Select(r => r["Solvent"].Value));
                 // The section's grid shows the imported rows.
                 GridView view = (GridView)Dialogs.All<GridControl>(t.FieldControl<Control>("Screening")).Single().MainView;
