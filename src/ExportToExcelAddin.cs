@@ -58,24 +58,23 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             ISectionSet ss = ssv.SectionSet;
             ISection section = ssv.SelectedSection;
            
-            using (SaveFileDialog fileBrowser = new SaveFileDialog())
+            SaveFileDialog fileBrowser = new SaveFileDialog();
+            fileBrowser.Filter = "Excel File (*.xls)| *.xls";
+            fileBrowser.FilterIndex = 0;
+            if (fileBrowser.ShowDialog() == DialogResult.OK)
             {
-                fileBrowser.Filter = "Excel File (*.xls)| *.xls";
-                fileBrowser.FilterIndex = 0;
-                if (fileBrowser.ShowDialog() == DialogResult.OK)
+                string filePath = fileBrowser.FileName;
+                // The screening document control is taken from the first field of the selected
+                // section's configuration. A null control skips the export, and a control of
+                // another type makes the cast throw.
+                IField field = section.SectionConfiguration.Fields[0];
+                ScreenDocumentControl screenDocumentControl = (ScreenDocumentControl)v.GetFieldControl(field);
+                if (screenDocumentControl != null)
                 {
-                    string filePath = fileBrowser.FileName;
-                    // The screening document control is taken from the first field of the selected
-                    // section's configuration. A null control skips the export, and a control of
-                    // another type makes the cast throw.
-                    IField field = section.SectionConfiguration.Fields[0];
-                    ScreenDocumentControl screenDocumentControl = (ScreenDocumentControl)v.GetFieldControl(field);
-                    if (screenDocumentControl != null)
-                    {
-                        screenDocumentControl.ExportToExcel(filePath);
-                    }                
-                }
+                    screenDocumentControl.ExportToExcel(filePath);
+                }                
             }
+            fileBrowser.Dispose();
            
         }
 
