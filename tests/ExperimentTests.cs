@@ -352,7 +352,7 @@ namespace ScreeningTests
         }
 
         /// <summary>Loads the step's values from an SD file through its open dialog.</summary>
-        static void LoadSdFile(Control step, string sdf)
+        internal static void LoadSdFile(Control step, string sdf)
         {
             Dialogs.Answer(open =>
             {
