@@ -809,7 +809,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     PropertyInstance propertyInstance = null;
                     foreach (PropertyConfiguration property in properties)
                     {
-                        if (((PropertyListCell)grid as PropertyListCell).PropertyInstances.TryGet(property.Name, out propertyInstance))
+                        if (((PropertyListCell)grid).PropertyInstances.TryGet(property.Name, out propertyInstance))
                         {
                             maxValue = 0;
                             minValue = 0;
