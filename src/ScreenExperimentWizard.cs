@@ -1133,9 +1133,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     ENPropertyMapping.IPropertyMapper propMap = propertyMapper;
                     var xmlDoc = new XmlDocument();
                     string delim = ",";
-                    bool firstRowIsHeader = true;
-                    string encoding = "ForImport";
-                    propMap.Initialize(ref xmlDoc, ref fileName, ref delim, ref encoding, ref firstRowIsHeader);
+                    bool grantAccess = true;
+                    string templateID = "ForImport";
+                    propMap.Initialize(ref xmlDoc, ref fileName, ref delim, ref templateID, ref grantAccess);
 
                     // Add the mappable properties
                     foreach (PropertyConfiguration property in expData[gItemID].MappableProperties.Keys)
