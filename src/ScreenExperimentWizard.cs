@@ -879,10 +879,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
                 // The unit list is offered only for measure-typed properties, with the stored unit
                 // preselected.
-                var unit = exp.Property.Configuration.PropertyType as MeasurePropertyType;
-                if (unit != null)
+                var measureType = exp.Property.Configuration.PropertyType as MeasurePropertyType;
+                if (measureType != null)
                 {
-                    foreach (Unit meUnit in unit.Units)
+                    foreach (Unit meUnit in measureType.Units)
                     {
                         this.unitsComboBox.Items.Add(meUnit.Name);
                         if (meUnit.Name == exp.UnitType)
