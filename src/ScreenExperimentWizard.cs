@@ -322,7 +322,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     {
                         if (tableGrid.TableProperties.TryGet(pc.Name, out tp))
                         {
-                            var value = row.TableCells[tp] as TableCell;
+                            var value = row.TableCells[tp];
                             TableProperty ntp = null;
 
                             if (value != null)
@@ -2178,7 +2178,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                                             rows,
                                                             sourceSection,
                                                             sourceData,
-                                                            ((ISectionSet)((IENSectionSetHost)((CreateScreeningAddin)this.createScreeningAddin.Tag).ConfigObj.TargetSubSectionType.SectionType).SectionSet)[0]))
+                                                            ((IENSectionSetHost)((CreateScreeningAddin)this.createScreeningAddin.Tag).ConfigObj.TargetSubSectionType.SectionType).SectionSet[0]))
                     {
                         return;
                     }
@@ -2193,7 +2193,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
             // The new container is a duplicate of the first section in the configured target
             // section type's set.
-            newSection = ((ENCSectionSet)sectionSet).DuplicateSection(((ISectionSet)((IENSectionSetHost)sectionSet.Connection.SectionTypes[createScreenAddinTag == null ? null : createScreenAddinTag.ConfigObj.TargetSectionType.SectionType.Name]).SectionSet)[0], null, -1);
+            newSection = ((ENCSectionSet)sectionSet).DuplicateSection(((IENSectionSetHost)sectionSet.Connection.SectionTypes[createScreenAddinTag == null ? null : createScreenAddinTag.ConfigObj.TargetSectionType.SectionType.Name]).SectionSet[0], null, -1);
             return newSection;
         }
 
@@ -2391,7 +2391,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                                         sDoc.Rows,
                                                         sourceSection,
                                                         sourceData, 
-                                                        ((ISectionSet)((IENSectionSetHost)((CreateScreeningAddin)this.createScreeningAddin.Tag).ConfigObj.TargetSubSectionType.SectionType).SectionSet)[0]))
+                                                        ((IENSectionSetHost)((CreateScreeningAddin)this.createScreeningAddin.Tag).ConfigObj.TargetSubSectionType.SectionType).SectionSet[0]))
                 {
                     return;
                 }
