@@ -322,10 +322,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     {
                         if (tableGrid.TableProperties.TryGet(pc.Name, out tp))
                         {
-                            var value = row.TableCells[tp];
+                            var cell = row.TableCells[tp];
                             TableProperty ntp = null;
 
-                            if (value != null)
+                            if (cell != null)
                             {
                                 ListViewItem item1;
                                 // Only the first matching property of a row gets the row label in
@@ -367,25 +367,25 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                     item1.SubItems.Add(tp.Nickname);
                                     item1.SubItems.Add(itemVal);
 
-                                    if (value.Value != null)
+                                    if (cell.Value != null)
                                     {
                                         MeasurePropertyType itemUnitType = tp.Configuration.PropertyType as MeasurePropertyType;
                                         if (itemUnitType != null)
                                         {
-                                            Unit itemUnit = itemUnitType.Units.GetUnit(value.Value.ToString().Trim());
+                                            Unit itemUnit = itemUnitType.Units.GetUnit(cell.Value.ToString().Trim());
                                             if (itemUnit != null)
                                             {
                                                 item1.SubItems.Add(itemUnit.Name);
-                                                if (value.MaxValue != null)
+                                                if (cell.MaxValue != null)
                                                 {
                                                     // Min and max are converted from normalized storage
                                                     // into the cell's unit and rounded to 3 decimals for
                                                     // display.
-                                                    maxVal = Math.Round(itemUnit.GetDenormalizedValue((double)value.MaxValue), 3);
+                                                    maxVal = Math.Round(itemUnit.GetDenormalizedValue((double)cell.MaxValue), 3);
                                                 }
-                                                if (value.MinValue != null)
+                                                if (cell.MinValue != null)
                                                 {
-                                                    minVal = Math.Round(itemUnit.GetDenormalizedValue((double)value.MinValue), 3);
+                                                    minVal = Math.Round(itemUnit.GetDenormalizedValue((double)cell.MinValue), 3);
                                                 }
                                             }
                                             else
@@ -397,7 +397,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                                         {
                                             item1.SubItems.Add("");
                                         }
-                                        item1.SubItems.Add(value.Value.ToString());
+                                        item1.SubItems.Add(cell.Value.ToString());
                                     }
                                     else
                                     {
