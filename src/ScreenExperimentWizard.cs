@@ -2188,13 +2188,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         private ISection CreateScreeningEnumeratedReactions(ISectionSet sectionSet)
         {
-            ISection newSection = null;
             CreateScreeningAddin createScreenAddinTag = this.createScreeningAddin.Tag as CreateScreeningAddin;
 
             // The new container is a duplicate of the first section in the configured target
             // section type's set.
-            newSection = ((ENCSectionSet)sectionSet).DuplicateSection(((IENSectionSetHost)sectionSet.Connection.SectionTypes[createScreenAddinTag == null ? null : createScreenAddinTag.ConfigObj.TargetSectionType.SectionType.Name]).SectionSet[0], null, -1);
-            return newSection;
+            return ((ENCSectionSet)sectionSet).DuplicateSection(((IENSectionSetHost)sectionSet.Connection.SectionTypes[createScreenAddinTag == null ? null : createScreenAddinTag.ConfigObj.TargetSectionType.SectionType.Name]).SectionSet[0], null, -1);
         }
 
 
