@@ -78,7 +78,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 							source = srcNode.SelectSingleNode("tableSection");
 							if (source != null)
 							{
-								trgNode = field.SelectSingleNode("tableSection") as XmlNode;
+								trgNode = field.SelectSingleNode("tableSection");
 								if (trgNode != null)
 								{
 									handleTableSection(ref source, ref trgNode);
@@ -89,7 +89,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 								source = srcNode.SelectSingleNode("propertyInstances");
 								if (source != null)
 								{
-									trgNode = field.SelectSingleNode("propertyInstances") as XmlNode;
+									trgNode = field.SelectSingleNode("propertyInstances");
 									if (trgNode != null)
 									{
 										handlePropertyListSection(ref source, ref trgNode);
