@@ -227,10 +227,10 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 					// source row count, and target rows past the source's keep their values.
 					for (int k = 1; k <= targetFieldData.SelectNodes("tableRow").Count && k <= sourceFieldData.SelectNodes("tableRow").Count; k++)
 					{
-						XmlNode srcRowModified = targetFieldData.SelectNodes("tableRow")[k - 1];
-						XmlNode trgRowModified = sourceFieldData.SelectNodes("tableRow")[k - 1];
-						XmlElement modifyTrgTableCell = srcRowModified.SelectSingleNode("tableCell" + "[position()=" + t + "]") as XmlElement;
-						XmlElement modifiedSrcTableCell = trgRowModified.SelectSingleNode("tableCell" + "[position()=" + totalMatchedProp + "]") as XmlElement;
+						XmlNode trgRow = targetFieldData.SelectNodes("tableRow")[k - 1];
+						XmlNode srcRow = sourceFieldData.SelectNodes("tableRow")[k - 1];
+						XmlElement modifyTrgTableCell = trgRow.SelectSingleNode("tableCell" + "[position()=" + t + "]") as XmlElement;
+						XmlElement modifiedSrcTableCell = srcRow.SelectSingleNode("tableCell" + "[position()=" + totalMatchedProp + "]") as XmlElement;
 
 						foreach (XmlAttribute attrib in modifiedSrcTableCell.Attributes)
 						{
