@@ -205,7 +205,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 			for (int t = 1; t <= totalProperties; t++)
 			{
 				// Stays -1 when no source column has the same name, so that column is skipped.
-				int totalMatchedProp = -1;
+				int matchedPropPosition = -1;
 
 				XmlElement trgProp = targetFieldData.SelectSingleNode("tableProperty[position()='" + t + "']/property") as XmlElement;
 				if (trgProp != null)
@@ -216,12 +216,12 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 				{
 					if ((sourceFieldData.SelectSingleNode("tableProperty[position()='" + x + "']/property") as XmlElement).GetAttribute("name") == nameTrg)
 					{
-						totalMatchedProp = x;
+						matchedPropPosition = x;
 						break;
 					}
 				}
 				//if match found do the following //responsible for assigning properties to tableCell attributes
-				if (totalMatchedProp != -1)
+				if (matchedPropPosition != -1)
 				{
 					// Iterates the rows both tables have; after the growth step this is the
 					// source row count, and target rows past the source's keep their values.
@@ -230,7 +230,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 						XmlNode trgRow = targetFieldData.SelectNodes("tableRow")[k - 1];
 						XmlNode srcRow = sourceFieldData.SelectNodes("tableRow")[k - 1];
 						XmlElement modifyTrgTableCell = trgRow.SelectSingleNode("tableCell" + "[position()=" + t + "]") as XmlElement;
-						XmlElement modifiedSrcTableCell = srcRow.SelectSingleNode("tableCell" + "[position()=" + totalMatchedProp + "]") as XmlElement;
+						XmlElement modifiedSrcTableCell = srcRow.SelectSingleNode("tableCell" + "[position()=" + matchedPropPosition + "]") as XmlElement;
 
 						foreach (XmlAttribute attrib in modifiedSrcTableCell.Attributes)
 						{
