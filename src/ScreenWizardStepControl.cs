@@ -414,7 +414,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         {
             ExperimentData expData = null;
 
-            expData = (ExperimentData)parentWizard.ExperimentsData[experimentIndex];
+            expData = parentWizard.ExperimentsData[experimentIndex];
 
             currentVariableValueLabel.Text = expData.Name;
 
