@@ -103,7 +103,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
           // Take the compound's objects as CDXML, then load the reaction drawing back into the
           // same control. This order lets one control serve both documents.
-          string strJson = (string)chemDrawCtl.Objects.get_Data(MIME_XML, null, null, null);
+          string strCdxml = (string)chemDrawCtl.Objects.get_Data(MIME_XML, null, null, null);
           chemDrawCtl.set_Data(MIME_XML, structField.Cdxml);
           bool recenter = chemDrawCtl.RecenterWhenFitting;
           // Turn off recentering so the explicit moves below are not undone by fitting.
@@ -167,11 +167,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             Regex regEx = new Regex("\\<fragment");
             // A compound with more than one fragment is wrapped in one group. The paste then
             // yields a single top-level group, which is the one the row ID is switched to.
-            if (regEx.Matches(strJson).Count > 1)
+            if (regEx.Matches(strCdxml).Count > 1)
             {
-              strJson = strJson.Replace("<page", "<page><group").Replace("</page>", "</group></page>");
+              strCdxml = strCdxml.Replace("<page", "<page><group").Replace("</page>", "</group></page>");
             }
-            chemDrawCtl.Objects.set_Data(MIME_XML, null, null, null, strJson);
+            chemDrawCtl.Objects.set_Data(MIME_XML, null, null, null, strCdxml);
             ChemDrawControlConst11.Group newGroup = null;
             foreach (ChemDrawControlConst11.Group group in chemDrawCtl.Groups)
             {
@@ -230,8 +230,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 // has triggered any side effects.
                 origPropertyValue = tr[nameProperty].Tag;
               }
-              string jsonStr = (string)chemDrawCtl.Objects.get_Data(MIME_XML, null, null, null);
-              structField.SetValue(jsonStr, isModified: true, forceChange: true);
+              string cdxmlStr = (string)chemDrawCtl.Objects.get_Data(MIME_XML, null, null, null);
+              structField.SetValue(cdxmlStr, isModified: true, forceChange: true);
               if (nameProperty != null)
               {
                 if (tr[nameProperty].Value != null)
