@@ -116,7 +116,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
           List<int> aboveBelowGroupIds = new List<int>();
           List<int> moveGroupIds = new List<int>();
           bool structureAboveorBelowtheArrow = false;
-          bool isAvailableObject = false;
+          bool structureAboveArrow = false;
 
 
           List<ChemDrawControlConst11.Arrow> arrowList = ArrowList(chemDrawCtl.Objects.Arrows);
@@ -128,7 +128,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             if (group.ID == structureID)
             {
               targetGroup = group;
-              structureAboveorBelowtheArrow = IsStructureAboveorBelowArrow(chemDrawCtl, targetGroup, arrowList, out targetArrow, out isAvailableObject);
+              structureAboveorBelowtheArrow = IsStructureAboveorBelowArrow(chemDrawCtl, targetGroup, arrowList, out targetArrow, out structureAboveArrow);
             }
             else if (group.Group == null || group.Group.ID == 0)
             {
@@ -195,9 +195,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
               diffWidth = newRect.Width - targetRect.Width;
               overlapWidth = OverlapWidth(chemDrawCtl.Objects.Arrows, targetRect, structureAboveorBelowtheArrow);
               diffHeight = newRect.Height - targetRect.Height;
-              // isAvailableObject is true when the structure sits above the arrow. Growth there
+              // structureAboveArrow is true when the structure sits above the arrow. Growth there
               // must go upward, so the vertical shift is negated.
-              if (isAvailableObject)
+              if (structureAboveArrow)
               {
                 diffHeight = -diffHeight;
               }
