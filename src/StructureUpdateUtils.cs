@@ -113,7 +113,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
           ChemDrawControlConst11.Group targetGroup = null;
 
           List<int> oldGroupIds = new List<int>();
-          List<int> aboveBelowGroupIds = new List<int>();
+          List<int> oldSymbolIds = new List<int>();
           List<int> moveGroupIds = new List<int>();
           bool structureAboveorBelowtheArrow = false;
           bool structureAboveArrow = false;
@@ -156,7 +156,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
             // Collect the objects to the right of the old structure before any move, so that
             // positions are measured against the original layout.
-            moveGroupIds = RightSideObjects(chemDrawCtl, isReactant, targetRect, arrowList, structureAboveorBelowtheArrow, out aboveBelowGroupIds);
+            moveGroupIds = RightSideObjects(chemDrawCtl, isReactant, targetRect, arrowList, structureAboveorBelowtheArrow, out oldSymbolIds);
 
             // Park the existing top-level groups 1000 units down while the new structure is
             // pasted. The matching -1000 move below puts them back, so these two calls must stay
@@ -212,7 +212,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 aboveBelowStructureWidth = aboveBelowStructureWidth + newRect.Width;
               }
 
-              MoveObjects(chemDrawCtl, newId, diffWidth, overlapWidth, aboveBelowStructureWidth, structureAboveorBelowtheArrow, targetArrow, arrowRect, moveGroupIds, aboveBelowGroupIds, isReactant, diffHeight);
+              MoveObjects(chemDrawCtl, newId, diffWidth, overlapWidth, aboveBelowStructureWidth, structureAboveorBelowtheArrow, targetArrow, arrowRect, moveGroupIds, oldSymbolIds, isReactant, diffHeight);
 
               MoveGroupsVertical(chemDrawCtl.Groups, oldGroupIds, -1000);
 
