@@ -52,7 +52,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
     internal static void UpdateReactionDrawing(TableRow tr, string compoundStructure)
     {
       ChemicalStructure structField = null;
-      IAnalyzeRxnCSListener reactantsField = null;
+      IAnalyzeRxnCSListener rxnListener = null;
       // The row's ID attribute holds the drawing group ID of this compound. Zero or less means the
       // row has no structure in the drawing, and nothing is updated.
       int structureID = NonNull.NonNullNumber(tr.GetAttribute("ID"));
@@ -70,7 +70,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
               if (addin.Tag != null && addin.Tag is IAnalyzeRxnCSListener)
               {
                 structField = tr.SectionCell.Section.SectionCells[fieldBinding].Tag as ChemicalStructure;
-                reactantsField = (IAnalyzeRxnCSListener)addin.Tag;
+                rxnListener = (IAnalyzeRxnCSListener)addin.Tag;
                 break;
               }
             }
@@ -78,7 +78,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         }
       }
 
-      if (structField != null && reactantsField != null)
+      if (structField != null && rxnListener != null)
       {
         //Add DV links if the records was created through change history
         tr.SectionCell.Connection.OnContentChanging(tr);
@@ -141,7 +141,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // anchor for centring the new structure and for measuring its size change.
             Rect targetRect = GetBounds(targetGroup.Bounds, targetGroup.Objects);
 
-            isReactant = reactantsField.ReactantsField.Field.Name == tr.SectionCell.Field.Name;
+            isReactant = rxnListener.ReactantsField.Field.Name == tr.SectionCell.Field.Name;
 
             Rect arrowRect = null;
             if (targetArrow != null)
