@@ -536,18 +536,18 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         {
           if (group.ID != modifiedGroupID)
           {
-            Rect targetRect = GetBounds(group.Bounds, group.Objects);
+            Rect groupRect = GetBounds(group.Bounds, group.Objects);
             // Only structures that overlap the arrow horizontally count. Their widths are totalled
             // separately for the space above and the space below the arrow.
-            if ((targetRect.Right >= arrowRect.Left && targetRect.Left <= arrowRect.Right))
+            if ((groupRect.Right >= arrowRect.Left && groupRect.Left <= arrowRect.Right))
             {
-              if ((targetRect.Top <= arrowRect.Top) && (targetRect.Bottom <= arrowRect.Bottom))
+              if ((groupRect.Top <= arrowRect.Top) && (groupRect.Bottom <= arrowRect.Bottom))
               {
-                aboveArrowTotalWidth += targetRect.Width;
+                aboveArrowTotalWidth += groupRect.Width;
               }
-              else if ((targetRect.Bottom >= arrowRect.Bottom) && (targetRect.Top >= arrowRect.Top))
+              else if ((groupRect.Bottom >= arrowRect.Bottom) && (groupRect.Top >= arrowRect.Top))
               {
-                belowArrowTotalWidth += targetRect.Width;
+                belowArrowTotalWidth += groupRect.Width;
               }
             }
           }
