@@ -204,25 +204,25 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         void PopulateGrid()
         {
             // Columns are named after properties and hold strings by default. Values are written
-            // by position using axp.Index, so property indices are expected to run 0..n-1 in the
+            // by position using property.Index, so property indices are expected to run 0..n-1 in the
             // same order as mTag.Properties.
             DataTable dt = new DataTable();
 
-            foreach (Property axp in mTag.Properties)
-                dt.Columns.Add(axp.Name);
+            foreach (Property property in mTag.Properties)
+                dt.Columns.Add(property.Name);
 
             foreach (ScreenDocumentRow row in mTag.Rows)
             {
                 DataRow dr = dt.NewRow();
                 dt.Rows.Add(dr);
 
-                foreach (Property axp in mTag.Properties)
+                foreach (Property property in mTag.Properties)
                 {
                     // A value that cannot be read or stored is skipped, which leaves that cell
                     // DBNull instead of stopping the whole load.
                     try
                     {
-                            dr[axp.Index] = row[axp].Value;
+                            dr[property.Index] = row[property].Value;
                     }
                     catch (Exception)
                     {
@@ -248,15 +248,15 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 
         void SetColumnProperties()
         {
-            foreach (Property axp in mTag.Properties)
+            foreach (Property property in mTag.Properties)
             {
                 // Addin #502  : Wrong hyperlink in the cell of Biology experiment and Property table
                 //Should call every time Populate is called for setting the link renderer.
-                if (axp.IsLink)
-                    SetLinkFormatProperty(axp.Index);
+                if (property.IsLink)
+                    SetLinkFormatProperty(property.Index);
 				
-                if (axp.IsReadOnly)
-                    SetReadOnlyProperty(axp.Index);
+                if (property.IsReadOnly)
+                    SetReadOnlyProperty(property.Index);
             }
         }
 
