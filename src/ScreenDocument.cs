@@ -407,8 +407,8 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 }
             }
             
-            Property item1 = new Property(this, name, isReadOnly, isFixed, isLink, isVolatile);
-            this.Properties.Insert(index, item1);
+            Property column = new Property(this, name, isReadOnly, isFixed, isLink, isVolatile);
+            this.Properties.Insert(index, column);
             
             // Volatile columns are not persisted, so adding one does not mark the document
             // changed.
@@ -417,9 +417,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 this.NotifyChanges();
             }
             
-            ((ScreenDocumentField)base.SectionCell.Field.Tag).OnColumnAdded(this, new PropertyEventArgs(item1));
+            ((ScreenDocumentField)base.SectionCell.Field.Tag).OnColumnAdded(this, new PropertyEventArgs(column));
             
-            return item1;
+            return column;
         }
 
         public void RemoveColumn(int index)
