@@ -114,9 +114,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             {
                 this.StepValue = tempResult;
             }
-            Boolean tempResult2;
-            if (Boolean.TryParse(contents.GetAttribute("textCanAdd"), out tempResult2)){
-                this.TextCanAdd = tempResult2;
+            Boolean boolResult;
+            if (Boolean.TryParse(contents.GetAttribute("textCanAdd"), out boolResult)){
+                this.TextCanAdd = boolResult;
             }
             //mapped properties
             mappedProperties = new List<ScreenDocumentMappedProperty>();
