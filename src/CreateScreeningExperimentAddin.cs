@@ -206,26 +206,26 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             ScreenDocument screenDocument = selectedRows[0].ScreenDocument;
             {
                 //create section to store enumerated reactions - check if it already exists
-                ISection section1 = null;
+                ISection enumerationContainer = null;
                 // The container section is reused when its stored name still resolves in the set;
                 // otherwise a new one is created and its name stored on the screen document.
                 if (!String.IsNullOrEmpty(screenDocument.EnumerationContainerSectionName))
                 {
-                    if (!(sectionSet.TryGet(screenDocument.EnumerationContainerSectionName, out section1)))
+                    if (!(sectionSet.TryGet(screenDocument.EnumerationContainerSectionName, out enumerationContainer)))
                     {
-                        section1 = CreateScreeningEnumeratedReactions(sectionSet);
-                        screenDocument.EnumerationContainerSectionName = section1.Name;
+                        enumerationContainer = CreateScreeningEnumeratedReactions(sectionSet);
+                        screenDocument.EnumerationContainerSectionName = enumerationContainer.Name;
                     }
                 }
                 else
                 {
-                    section1 = CreateScreeningEnumeratedReactions(sectionSet);
-                    screenDocument.EnumerationContainerSectionName = section1.Name;
+                    enumerationContainer = CreateScreeningEnumeratedReactions(sectionSet);
+                    screenDocument.EnumerationContainerSectionName = enumerationContainer.Name;
                 }
 
 				using (CreateScreeningExperimentsProgress frm = new CreateScreeningExperimentsProgress())
 				{
-					if (frm.CheckExperiments(this.sectionSetView, this.Host, sectionSet, section1, selectedRows, conditionsection, sourceSectionData, this.ConfigObj.TargetSubSectionType.SectionType.SectionSet[0]))
+					if (frm.CheckExperiments(this.sectionSetView, this.Host, sectionSet, enumerationContainer, selectedRows, conditionsection, sourceSectionData, this.ConfigObj.TargetSubSectionType.SectionType.SectionSet[0]))
 						return;
 				}
             }
@@ -240,9 +240,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         private ISection CreateScreeningEnumeratedReactions(ISectionSet sectionSet)
         {
 			ISection section;
-			ISectionType conditionSectionType = sectionSet.Connection.SectionTypes[this.ConfigObj.TargetSectionType.SectionType.Name];
+			ISectionType containerSectionType = sectionSet.Connection.SectionTypes[this.ConfigObj.TargetSectionType.SectionType.Name];
 
-            section = ((ENCSectionSet)sectionSet).DuplicateSection(conditionSectionType.SectionSet[0], null, -1);
+            section = ((ENCSectionSet)sectionSet).DuplicateSection(containerSectionType.SectionSet[0], null, -1);
 
 			return section;
         }
