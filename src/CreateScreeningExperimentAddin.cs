@@ -239,12 +239,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         /// </summary>
         private ISection CreateScreeningEnumeratedReactions(ISectionSet sectionSet)
         {
-			ISection section;
 			ISectionType containerSectionType = sectionSet.Connection.SectionTypes[this.ConfigObj.TargetSectionType.SectionType.Name];
 
-            section = ((ENCSectionSet)sectionSet).DuplicateSection(containerSectionType.SectionSet[0], null, -1);
-
-			return section;
+            return ((ENCSectionSet)sectionSet).DuplicateSection(containerSectionType.SectionSet[0], null, -1);
         }
 
 
