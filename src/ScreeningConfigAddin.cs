@@ -321,9 +321,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
 		public override XmlElement AppendData(XmlElement rootNode, string depth) {
 			// The settings are wrapped in a "screeningConfig" element, and the wrapped element is
 			// returned rather than rootNode.
-			XmlElement stylesNode = (XmlElement)rootNode.AppendChild(rootNode.OwnerDocument.CreateElement(NodeName));
+			XmlElement addinNode = (XmlElement)rootNode.AppendChild(rootNode.OwnerDocument.CreateElement(NodeName));
 
-			return this.ConfigObj.AppendData(stylesNode, depth);
+			return this.ConfigObj.AppendData(addinNode, depth);
 
 		}
 		#endregion
