@@ -255,7 +255,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             {
                                 // Table properties match only on the table row they were screened
                                 // from.
-                                if (property.OriginalRowIndex == ((TableRow)((TableCell)e.GridCell).TableRow).Index)
+                                if (property.OriginalRowIndex == ((TableCell)e.GridCell).TableRow.Index)
                                 {
                                     // Passes false to SetCellValue, the same flag used in both
                                     // branches here.
