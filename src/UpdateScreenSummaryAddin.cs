@@ -63,14 +63,14 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             while (s.StartsWith(".0"))
                 s = "." + s.Substring(2);
 
-            int i1 = 0;
+            int digitCount = 0;
             for (i = 0; i < s.Length; i++) 
             {
                 if (int.TryParse(s.Substring(i, 1), out digit))
-	                i1++;
+	                digitCount++;
             }
-            if (i1 > 0)
-                return i1;
+            if (digitCount > 0)
+                return digitCount;
             else
                 return 1;
         }
