@@ -220,21 +220,21 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             // The cast assumes the selected structure's properties are a Dictionary<string,
             // GridValue>; any other type throws InvalidCastException, which addButton_Click
             // reports.
-            System.Collections.Generic.Dictionary<string, LanveTec.ENStandard.Grid.GridValue> dictionary = (Dictionary<string, GridValue>)(addinCtls[CurrentAddin].SelectedStructure.Properties);
-            System.Collections.Generic.Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
+            System.Collections.Generic.Dictionary<string, LanveTec.ENStandard.Grid.GridValue> structureProperties = (Dictionary<string, GridValue>)(addinCtls[CurrentAddin].SelectedStructure.Properties);
+            System.Collections.Generic.Dictionary<string, string> propertyValues = new Dictionary<string, string>();
             System.Collections.Generic.Dictionary<LanveTec.ENStandard.Grid.PropertyConfiguration, string>.KeyCollection propertyKeys = null;
             // Builds one entry per mappable property of the experiment, with an empty string where
             // the structure lacks that property. For example, with mappable MW and Yield and a
             // structure carrying only MW = 180.2, the result is {MW: "180.2", Yield: ""}.
             foreach (PropertyConfiguration propertyConfiguration in this.experimentsData[this.gItemID].MappableProperties.Keys)
             {
-                if (dictionary.ContainsKey(propertyConfiguration.Name))
+                if (structureProperties.ContainsKey(propertyConfiguration.Name))
                 {
-                    dictionary2.Add(propertyConfiguration.Name, Convert.ToString(dictionary[propertyConfiguration.Name].Value));
+                    propertyValues.Add(propertyConfiguration.Name, Convert.ToString(structureProperties[propertyConfiguration.Name].Value));
                 }
                 else
                 {
-                    dictionary2.Add(propertyConfiguration.Name, string.Empty);
+                    propertyValues.Add(propertyConfiguration.Name, string.Empty);
                 }
             }
             if (addinCtls[CurrentAddin] != null)
@@ -242,11 +242,11 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
           
             // The structure is stored only when its key is not already one of the mapped property
             // names.
-            if (!string.IsNullOrEmpty(structurePropertyName) && !dictionary2.ContainsKey(structurePropertyName))
-                dictionary2.Add(structurePropertyName, this.addinCtls[this.CurrentAddin].SelectedStructure.Structure);
+            if (!string.IsNullOrEmpty(structurePropertyName) && !propertyValues.ContainsKey(structurePropertyName))
+                propertyValues.Add(structurePropertyName, this.addinCtls[this.CurrentAddin].SelectedStructure.Structure);
 
             // Tags the last item, which is the one just added above, with the value dictionary.
-            listViewControl.Items[listViewControl.Items.Count - 1].Tag = dictionary2;
+            listViewControl.Items[listViewControl.Items.Count - 1].Tag = propertyValues;
         }
 
         #region IRxnToolBarAddinContainer Members
