@@ -36,28 +36,28 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins {
 		private void InitializeEvents() {
 			IENCSectionConfiguration sectionConfiguration = this.Host.Container as IENCSectionConfiguration;
 			if (sectionConfiguration != null) {
-				sectionConfiguration.SectionAdded += new EventHandler<SectionAddedEventArgs>(FillSummary_SectionAdded);
-				sectionConfiguration.SectionDeleted += new EventHandler<SectionEventArgs>(FillSummary_SectionDeleted);
-				sectionConfiguration.SectionDuplicated += new EventHandler<SectionDuplicatedEventArgs>(FillSummary_SectionDuplicated);
-				sectionConfiguration.SectionRenamed += new EventHandler<SectionEventArgs>(FillSummary_SectionRenamed);
+				sectionConfiguration.SectionAdded += new EventHandler<SectionAddedEventArgs>(LinkTableFields_SectionAdded);
+				sectionConfiguration.SectionDeleted += new EventHandler<SectionEventArgs>(LinkTableFields_SectionDeleted);
+				sectionConfiguration.SectionDuplicated += new EventHandler<SectionDuplicatedEventArgs>(LinkTableFields_SectionDuplicated);
+				sectionConfiguration.SectionRenamed += new EventHandler<SectionEventArgs>(LinkTableFields_SectionRenamed);
 			}
 		}
 
-		void FillSummary_SectionRenamed(object sender, SectionEventArgs e) {
+		void LinkTableFields_SectionRenamed(object sender, SectionEventArgs e) {
 			this.CheckTable(e.Section);
 		}
 
-		void FillSummary_SectionDuplicated(object sender, SectionDuplicatedEventArgs e) {
+		void LinkTableFields_SectionDuplicated(object sender, SectionDuplicatedEventArgs e) {
 			// For a duplicate the copy is stamped with its own name, not the source section's
 			// name.
 			this.CheckTable(e.TargetSection);
 		}
 
-		void FillSummary_SectionDeleted(object sender, SectionEventArgs e) {
+		void LinkTableFields_SectionDeleted(object sender, SectionEventArgs e) {
 			this.CheckTable(e.Section);
 		}
 
-		void FillSummary_SectionAdded(object sender, SectionAddedEventArgs e) {
+		void LinkTableFields_SectionAdded(object sender, SectionAddedEventArgs e) {
 			this.CheckTable(e.Section);
 		}
 
