@@ -93,9 +93,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                         TableSectionCell tableSectionCell = (TableSectionCell)section.SectionCells[field].Tag;
                         TableProperty tableProperty = null;
                         tableSectionCell.TableProperties.TryGet(property.PropertyName, out tableProperty);
-                        foreach (IGridRow row1 in tableSectionCell.Rows)
+                        foreach (IGridRow gridRow in tableSectionCell.Rows)
                         {
-                            TableRow tableRow = (TableRow)row1;
+                            TableRow tableRow = (TableRow)gridRow;
                             // Only the table row the property was screened from is written, so
                             // other rows of the same table keep their own values.
                             if (tableRow.Index == property.OriginalRowIndex)
