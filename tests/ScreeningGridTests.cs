@@ -72,7 +72,7 @@ namespace ScreeningTests
                 ISection section = t.AddSection("Reaction");
                 ScreenDocument document = Document(section);
                 GridView view = View(t);
-                ContextMenuStrip menu = ((GridControl)view.GridControl).ContextMenuStrip;
+                ContextMenuStrip menu = view.GridControl.ContextMenuStrip;
 
                 ClickMenu(menu, "Add Row");
                 ClickMenu(menu, "Add Row");

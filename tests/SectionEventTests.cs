@@ -61,7 +61,7 @@ namespace ScreeningTests
 
                 view.FocusedRowHandle = 0;
                 Dialogs.Answer(form => Dialogs.Click(form, "Yes"));
-                ((GridControl)view.GridControl).ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Remove Row").PerformClick();
+                view.GridControl.ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == "Remove Row").PerformClick();
                 ISection found;
                 Assert.False(Hosted(container).TryGet(experiment.Name, out found));
             }
