@@ -149,7 +149,6 @@ namespace LanveTec.ENFramework.Client
             XmlElement results = (XmlElement)resultDoc.AppendChild(resultDoc.CreateElement("results"));
             foreach (XmlElement command in commandDoc.DocumentElement.SelectNodes("descendant-or-self::*[@verb]"))
             {
-                XmlElement verbNode = (XmlElement)command.SelectSingleNode("*[1]") ?? command;
                 int hostKey = int.Parse(command.GetAttribute("addinKey"));
                 ENCAddinHost clientHost = AddinHosts.First(h => h.Key.Value == hostKey);
                 IENCommandHandler handler = (IENCommandHandler)Server.CreateAddin(clientHost);
