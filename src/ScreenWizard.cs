@@ -1956,7 +1956,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
             this.gridView1.ShowingEditor += gridView1_ShowingEditor;
             this.gridView1.CellValueChanged += this.gridView1_CellValueChanged;
             this.gridView1.RowCountChanged += this.gridView1_RowCountChanged;
-            this.cellValueChanged = new EventHandler<ScreenDocumentCellEventArgs>(this.ScreenExperimentWizard_CellChanged);
+            this.cellValueChanged = new EventHandler<ScreenDocumentCellEventArgs>(this.ScreenWizard_CellChanged);
             ((ScreenDocumentField)this.screenDocument.SectionCell.Field.Tag).CellChanged += cellValueChanged;
             this.gridView1.Click += View_Click;
             this.gridView1.CustomDrawColumnHeader += new ColumnHeaderCustomDrawEventHandler(View_CustomDrawColumnHeader);
@@ -2474,7 +2474,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         /// This mirrors changes made to the document from elsewhere. A row or column that is not in
         /// the table is ignored.
         /// </summary>
-        private void ScreenExperimentWizard_CellChanged(object sender, ScreenDocumentCellEventArgs e)
+        private void ScreenWizard_CellChanged(object sender, ScreenDocumentCellEventArgs e)
         {
             DataTable dt = (DataTable)this.gridControl1.DataSource;
             try
