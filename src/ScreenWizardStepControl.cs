@@ -781,8 +781,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     bool isMappingSuccessful = iPropertyMapper.DoMapping();
                     if (isMappingSuccessful)
                     {
-                        bool isMappingSuccessfulWOrmClosed = iPropertyMapper.Import();
-                        if (isMappingSuccessfulWOrmClosed)
+                        if (iPropertyMapper.Import())
                         {
                             records = iPropertyMapper.GetRecords();
                         }
