@@ -911,7 +911,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
         private void doeApplicationComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             bool foundNonTextData = false;
-            bool foundTextData = false;
+            bool foundMixComponents = false;
             if (doeApplicationComboBox.SelectedIndex == 0)
             {
                 // possible types are based on the existance of numeric and text data
@@ -926,9 +926,9 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                     if (parentWizard.ExperimentsData[lli].IsNumeric)
                     {
                         foundNonTextData = true;
-                        // The outer loop stops early only once both kinds are found. Mixture flags
-                        // on later variables are then left as they were.
-                        if (foundTextData)
+                        // The outer loop stops early only once mixture components are found too.
+                        // Mixture flags on later variables are then left as they were.
+                        if (foundMixComponents)
                         {
                             break;
                         }
@@ -941,7 +941,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                             parentWizard.ExperimentsData[lli].PropType == parentWizard.ExperimentsData[lli2].PropType &&
                             parentWizard.ExperimentsData[lli2].IsNumeric)
                         {
-                            foundTextData = true;
+                            foundMixComponents = true;
                             parentWizard.ExperimentsData[lli].IsMixComponent = true;
                             parentWizard.ExperimentsData[lli2].IsMixComponent = true;
                         }
@@ -955,7 +955,7 @@ namespace LanveTec.CynoVel.ConditionScreeningAddins
                 {
                     studyTypeComboBox.Items.Add(DOEStudyTypeEnum.ResponseSurface.ToString());
                 }
-                if (foundTextData)
+                if (foundMixComponents)
                 {
                     studyTypeComboBox.Items.Add(DOEStudyTypeEnum.Mixture.ToString());
                 }
